@@ -48,7 +48,7 @@ public class Figure {
             new GameObject("Figure"+color.ToString());
         }
 
-		obj = (GameObject)MonoBehaviour.Instantiate(Data.assetBundle["Chapaev"].Load(type.ToString()));
+		obj = (GameObject)MonoBehaviour.Instantiate(Data.assetBundle["Chapaev/Chapaev"].Load(type.ToString()));
 		obj.name = type + "" + color;
 		obj.transform.position = new Vector3(position.y,0,position.x);
 		obj.transform.localScale = Vector3.one * 1.0f;
@@ -62,7 +62,7 @@ public class Figure {
     /// <summary>
     /// Initializes a new instance of the <see cref="Figure"/> class.
     /// </summary>
-    public Figure(TypeFigur type,ColorPlayer color,Cell cell,int number){
+    public Figure(TypeFigur type,ColorPlayer color,Cell cell,int number = 0){
         this.type = type;
         this.color = color;
         

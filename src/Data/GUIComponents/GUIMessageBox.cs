@@ -5,7 +5,8 @@ using UnityEngine;
 	public enum MessageButton
 	{
 		Ok=0,
-		OkCancel=2
+		OkCancel=2,
+		None=3
 	}
 	[Flags]
 	public enum MessageButtonRezult
