@@ -42,12 +42,12 @@ namespace EpicChessAI
 		}
 
 		/// <summary>
-		/// Сделать ход человека, найти и сделать свой ход
+		/// Сделать ход человека, найти и сделать свой ход; точки хода как у Main: (7 - столбец, строка)
 		/// </summary>
 		/// <returns>Свой ход: откуда и куда</returns>
 		public Point[] Step(Point start, Point end)
 		{
-			board.Apply(new Move(start.x, start.y, end.x, end.y));
+			board.Apply(new Move(7 - start.Y, 7 - start.X, 7 - end.Y, 7 - end.X));
 			Move best = new Move();
 			int bestScore = -Mate * 2;
 			foreach (Move move in board.GetMoves(color, Castling))
@@ -63,7 +63,15 @@ namespace EpicChessAI
 			}
 			if (bestScore > -Mate * 2)
 				board.Apply(best);
-			return new Point[] { best.From, best.To };
+			return new Point[] { ToPoint(best.From), ToPoint(best.To) };
+		}
+
+		/// <summary>
+		/// Клетка доски (строка, столбец) в точке хода Main: X - столбец справа, Y - строка снизу
+		/// </summary>
+		private static Point ToPoint(Point cell)
+		{
+			return new Point(7 - cell.y, 7 - cell.x);
 		}
 
 		private bool Castling

@@ -18,7 +18,7 @@ namespace EpicChessAI
 	}
 
 	/// <summary>
-	/// Ход на доске ИИ
+	/// Ход на доске ИИ: клетки - (строка, столбец) массива доски, как у Data.ConvertBoard
 	/// </summary>
 	public struct Move
 	{
