@@ -44,11 +44,12 @@ public static class Stage
 		Engine.Frame();
 	}
 
-	/// <summary>Click the centre of the GUI entry of the last frame whose text is this.</summary>
+	/// <summary>Click the centre of the GUI entry of the last frame whose text is this, then draw a frame.</summary>
 	public static void Press(string text)
 	{
 		Rect rect = Find(text);
 		Click(rect.x + rect.width / 2, rect.y + rect.height / 2);
+		Engine.Frame();
 	}
 
 	public static bool Shows(string text)
