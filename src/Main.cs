@@ -103,7 +103,7 @@ public class Main : MonoBehaviour
 				camMove.Rotation(new Vector2(90, 0));
 		}
 
-        message = null;
+        message = new GUIMessageBox(string.Empty);
 
         ResolutionMove.UpbateBackLight();
         

@@ -28,7 +28,7 @@ public static class Scenes
 						GameObject cell = new GameObject("Cell " + i + "; " + j);
 						cell.AddComponent<Renderer>();
 						cell.AddComponent<Collider>();
-						cell.transform.position = new Vector3(i, 0, j);
+						cell.transform.position = new Vector3(j, 0, i);
 						cell.transform.localScale = new Vector3(1, 0, 1);
 					}
 		});

@@ -95,6 +95,23 @@ public static class Stage
 		Frames(3);
 	}
 
+	/// <summary>Start a mode, then set the pieces as the lines say (rank 8 first, tokens as Data.CreateBoard reads them).</summary>
+	public static void Position(string mode, params string[] lines)
+	{
+		Play(mode);
+		while (Data.figures.Count > 0)
+			Data.figures[0].DeleteFigure();
+		foreach (Cell cell in Data.cells)
+			if (cell != null)
+				cell.figure = null;
+		string[,] board = new string[8, 8];
+		for (int i = 0; i < 8; i++)
+			for (int j = 0; j < 8; j++)
+				board[i, j] = lines[i].Split(' ')[j];
+		Data.CreateBoard(board);
+		Frames(1);
+	}
+
 	/// <summary>Wait until the AI has answered and its move is played.</summary>
 	public static void AwaitAI()
 	{

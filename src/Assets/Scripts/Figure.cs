@@ -43,6 +43,7 @@ public class Figure {
 	public Figure (TypeFigur type, ColorPlayer color, Point position){
 		this.type = type;
 		this.color = color;
+		this.animationSequence = new AnimationSequence(this);
 		
         if(GameObject.Find("Figure"+color.ToString())==null){
             new GameObject("Figure"+color.ToString());
@@ -1607,6 +1608,7 @@ public class Figure {
             }
             
             if(pawnFirstJump!=null){
+                pawnFirstJump.Cell = null;
                 pawnFirstJump.DeleteFigure();
             }
             

@@ -1,0 +1,199 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ModesTests
+{
+	const string Empty = "... ... ... ... ... ... ... ...";
+
+	[Fact]
+	public void ClassicMateOpensTheEndBoxNamingTheWinnerAndGoesBackToTheMenu()
+	{
+		Stage.Play("Classic");
+		Stage.ClickCell(1, 5);
+		Stage.Frames(1);
+		Assert.Equal(2, Engine.Objects.Count(o => o.name == "Move(Clone)"));
+		Stage.ClickCell(4, 5);
+		Stage.Frames(5);
+		Assert.Equal(ColorPlayer.White, Data.hod);
+		Stage.Move(1, 5, 2, 5);
+		Stage.Move(6, 4, 4, 4);
+		Stage.Move(1, 6, 3, 6);
+		Stage.Move(7, 3, 3, 7);
+		Stage.Frames(60);
+		Assert.True(Data.mat);
+		Assert.Equal(StatePause.MatPat, Data.statePause);
+		Assert.Contains(GUI.Record, e => e.Contains(Data.GetText("Rezult/labelWin") + " Черный"));
+		Assert.Contains("1. Пешка F2 - F3", Data.historyWhite);
+		Assert.Contains("2. Ферзь D8 - H4", Data.historyBlack);
+		Stage.Press(Data.GetText("Rezult/End"));
+		Stage.Frames(1);
+		Assert.Equal("Menu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ClassicTimeOutOpensTheBoxAndEndsTheGame()
+	{
+		Stage.Start();
+		Stage.Press(Data.GetText("Mode/Classic"));
+		Rect time = Stage.Find(Data.GetText("Menu/NoTime"));
+		Stage.Click(time.x + 5, time.y + 5);
+		Stage.Click(time.x + 5, time.yMax + time.height + 5);
+		Stage.Press(Data.GetText("Menu/Play"));
+		Assert.InRange(Data.timeValuePlayerWhite, 29.9f, 30);
+		Stage.Frames(1600);
+		Assert.Equal(StatePause.TimeOut, Data.statePause);
+		Assert.True(Stage.Shows("Время вышло, проиграл: Белый"));
+		Stage.Press(Data.GetText("Yes"));
+		Stage.Frames(1);
+		Assert.Equal("Menu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void PoddavkiAllowsAndMarksOnlyTakesWhenBlackCanTake()
+	{
+		Stage.Play("Poddavki");
+		Stage.Move(1, 4, 3, 4);
+		Stage.Move(6, 3, 4, 3);
+		Stage.Move(1, 0, 2, 0);
+		Stage.ClickCell(6, 7);
+		Stage.Frames(1);
+		Assert.DoesNotContain(Engine.Objects, o => o.name == "Move(Clone)");
+		Stage.ClickCell(5, 7);
+		Stage.Frames(5);
+		Assert.NotNull(Data.cells[6, 7].figure);
+		Stage.ClickCell(4, 3);
+		Stage.Frames(1);
+		Assert.Single(Engine.Objects, o => o.name == "MoveAttack(Clone)");
+		Stage.ClickCell(3, 4);
+		Stage.Frames(150);
+		Assert.Equal(ColorPlayer.Black, Data.cells[3, 4].figure.Color);
+	}
+
+	[Fact]
+	public void IzmenaTurnsTheTakingPieceToTheOtherSide()
+	{
+		Stage.Play("Izmena");
+		Stage.Move(1, 4, 3, 4);
+		Stage.Move(6, 3, 4, 3);
+		Stage.Move(3, 4, 4, 3);
+		Figure pawn = Data.cells[4, 3].figure;
+		Assert.Equal(ColorPlayer.Black, pawn.Color);
+		Assert.Equal("FigureBlack", pawn.Obj.renderer.material.mainTexture.name);
+	}
+
+	[Fact]
+	public void QuestWinBringsTheNextPuzzleAndALostOneIsReplayed()
+	{
+		Stage.Play("Quest");
+		Stage.Move(0, 0, 7, 0);
+		Assert.True(Data.mat);
+		Stage.Press(Data.GetText("Yes"));
+		Stage.Frames(2);
+		Assert.Equal(TypeFigur.Queen, Data.cells[0, 3].figure.Type);
+
+		Stage.Move(0, 3, 1, 3);
+		Stage.AwaitAI();
+		Stage.Frames(2);
+		Assert.Equal(StatePause.QuestLose, Data.statePause);
+		Assert.True(Stage.Shows(Data.GetText("LostQuest")));
+		Stage.Press(Data.GetText("Yes"));
+		Assert.Equal(TypeFigur.Queen, Data.cells[0, 3].figure.Type);
+		Assert.Equal(State.Game, Data.state);
+
+	}
+
+	[Fact]
+	public void AQuestMateInTwoIsSolvedAndRestartResetsIt()
+	{
+		Stage.Start();
+		Stage.Press(Data.GetText("Mode/Quest"));
+		Rect combo = Stage.Find("Мат в 1 ход");
+		Stage.Click(combo.x + 5, combo.y + 5);
+		Stage.Click(combo.x + 5, combo.yMax + combo.height + 5);
+		Stage.Press(Data.GetText("Menu/Play"));
+		Stage.Frames(2);
+		Assert.Equal(4, Data.maxStepQuest);
+
+		Stage.Move(1, 4, 7, 4);
+		Stage.AwaitAI();
+		Assert.Equal(ColorPlayer.Black, Data.cells[7, 4].figure.Color);
+		Stage.Press(Data.GetText("Menu"));
+		Stage.Press(Data.GetText("Restart"));
+		Assert.Equal(TypeFigur.Rook, Data.cells[1, 4].figure.Type);
+		Assert.Equal(ColorPlayer.Black, Data.cells[7, 4].figure.Color);
+
+		Stage.Move(1, 4, 7, 4);
+		Stage.AwaitAI();
+		Stage.Move(0, 4, 7, 4);
+		Assert.True(Data.mat);
+		Assert.True(Stage.Shows(Data.GetText("WinQuest")));
+		Stage.Press(Data.GetText("Yes"));
+		Stage.Frames(1);
+		Assert.Equal("Menu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void EducationTakesOnlyTheAllowedCellsAndWalksTheSteps()
+	{
+		Stage.Play("Education");
+		Stage.ClickCell(2, 4);
+		Stage.Frames(5);
+		Assert.NotNull(Data.cells[1, 4].figure);
+		Assert.False(Stage.Shows("->"));
+		Stage.ClickCell(3, 4);
+		Stage.Frames(150);
+		Assert.True(Stage.Shows("->"));
+		Stage.Press("->");
+		Assert.Contains(GUI.Record, e => e.StartsWith("Box") && e.Contains("Шаг 2."));
+		Stage.Press("<-");
+		Assert.Contains(GUI.Record, e => e.StartsWith("Box") && e.Contains("Шаг 1."));
+	}
+
+	[Fact]
+	public void ChapaevPushesThePressedPieceTowardTheRelease()
+	{
+		Stage.Play("Chapaev");
+		Figure pawn = Data.figures.First(f => f.Type == TypeFigur.Pawn && f.Color == ColorPlayer.White && f.Obj.transform.position == new Vector3(4, 0, 1));
+		Vector3 from = Camera.main.WorldToScreenPoint(new Vector3(4, 0, 1)), to = Camera.main.WorldToScreenPoint(new Vector3(4, 0, 6));
+		Input.Press(from.x, Screen.height - from.y);
+		Engine.Frame();
+		Input.Release(to.x, Screen.height - to.y);
+		Engine.Frame();
+		Assert.Equal(new Vector3(0, 0, 200), pawn.Obj.rigidbody.force);
+		Assert.Equal(ColorPlayer.Black, Data.hod);
+	}
+
+	[Fact]
+	public void TripleGivesTheMoveToWhiteBlackAndRedInTurn()
+	{
+		Stage.Play("Triple");
+		Stage.Move(0, 1, 0, 3);
+		Assert.Equal(ColorPlayer.Black, Data.hod);
+		Stage.Move(4, 6, 4, 4);
+		Assert.Equal(ColorPlayer.Red, Data.hod);
+		Stage.Move(0, 10, 0, 8);
+		Assert.Equal(ColorPlayer.White, Data.hod);
+		Assert.Equal(TypeFigur.Pawn, Data.cells[0, 8].figure.Type);
+	}
+
+	[Fact]
+	public void ThePauseMenuChangesTheSetTheSoundAndShowsTheInformation()
+	{
+		Stage.Play("Classic");
+		Stage.Press(Data.GetText("Menu"));
+		Stage.Press(Data.GetText("ChangeFigure"));
+		Stage.Press(Data.GetText("ChangeFigure"));
+		Assert.Equal("Knight", PlayerPrefs.GetString("SetFigure"));
+		Assert.Equal(32, Engine.Objects.Count(o => o.name.StartsWith("BackLight") && o.name.EndsWith("(Clone)")));
+		Stage.Press(Data.GetText("Sound"));
+		Assert.True(PlayerPrefs.HasKey("Sound"));
+		Stage.Press(Data.GetText("Continue"));
+		Assert.Equal(State.Game, Data.state);
+		Stage.Press(Data.GetText("Information/Information"));
+		Assert.True(Stage.Shows(Data.GetText("Information/Title")));
+		Stage.Press(Data.GetText("Return"));
+		Assert.Equal(State.Game, Data.state);
+		Assert.Null(Controls.currentMessageBox);
+	}
+}
