@@ -30,6 +30,27 @@ public static class Stage
 		Frames(2);
 	}
 
+	/// <summary>A scene of its own that draws the controls under test once a frame.</summary>
+	public static void Gui(Action draw)
+	{
+		Start();
+		Engine.RegisterScene("Gui", () =>
+		{
+			GameObject audio = new GameObject("Audio");
+			foreach (string clip in new[] { "ClickButton", "ClickComboBox", "ClickCheckBox" })
+				audio.AddComponent<AudioSource>().clip = new AudioClip { name = clip };
+			new GameObject("Drawer").AddComponent<Drawer>().draw = draw;
+		});
+		Engine.LoadLevelNow("Gui");
+		Frames(1);
+	}
+
+	class Drawer : MonoBehaviour
+	{
+		public Action draw;
+		void OnGUI() { draw(); }
+	}
+
 	public static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)

@@ -2176,8 +2176,9 @@ public static class Data
 				if (!figures [i].flag)
 				{
 						//Удаление фигуры
+						figures [i].Cell = null;
 						figures [i].DeleteFigure();
-						figures.RemoveAt(i);
+						i--;
 				}
 		}
 	}
