@@ -391,6 +391,7 @@ public class Main : MonoBehaviour
 
 		if (Data.networking)
 		{
+			PhotonServer.Instance.chat.OnGUI();
 			if (PhotonServer.Instance.room != null)
 			{
 				foreach (Player player in PhotonServer.Instance.room.Players)

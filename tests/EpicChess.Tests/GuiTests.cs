@@ -21,20 +21,14 @@ public class GuiTests
 		Stage.Click(150, 115);
 		Assert.Equal(1, instance);
 		Assert.Equal(1, stat);
-		Input.Press(10, 10);
-		Stage.Frames(1);
-		Input.Release(150, 115);
-		Stage.Frames(1);
+		Stage.Drag(10, 10, 150, 115);
 		Assert.Equal(1, instance);
 
 		Controls.AddMessage(box);
 		Stage.Click(150, 115);
 		Assert.Equal(1, instance);
 		Assert.Equal(1, stat);
-		Input.Press(450, 420);
-		Stage.Frames(1);
-		Input.Release(450, 420);
-		Stage.Frames(1);
+		Stage.Click(450, 420);
 		Assert.True(inner.Clicker);
 	}
 

@@ -36,9 +36,7 @@ public class ModesTests
 	{
 		Stage.Start();
 		Stage.Press(Data.GetText("Mode/Classic"));
-		Rect time = Stage.Find(Data.GetText("Menu/NoTime"));
-		Stage.Click(time.x + 5, time.y + 5);
-		Stage.Click(time.x + 5, time.yMax + time.height + 5);
+		Stage.Choose(Data.GetText("Menu/NoTime"), 1);
 		Stage.Press(Data.GetText("Menu/Play"));
 		Assert.InRange(Data.timeValuePlayerWhite, 29.9f, 30);
 		Stage.Frames(1600);
@@ -108,9 +106,7 @@ public class ModesTests
 	{
 		Stage.Start();
 		Stage.Press(Data.GetText("Mode/Quest"));
-		Rect combo = Stage.Find("Мат в 1 ход");
-		Stage.Click(combo.x + 5, combo.y + 5);
-		Stage.Click(combo.x + 5, combo.yMax + combo.height + 5);
+		Stage.Choose("Мат в 1 ход", 1);
 		Stage.Press(Data.GetText("Menu/Play"));
 		Stage.Frames(2);
 		Assert.Equal(4, Data.maxStepQuest);
@@ -156,10 +152,7 @@ public class ModesTests
 		Stage.Play("Chapaev");
 		Figure pawn = Data.figures.First(f => f.Type == TypeFigur.Pawn && f.Color == ColorPlayer.White && f.Obj.transform.position == new Vector3(4, 0, 1));
 		Vector3 from = Camera.main.WorldToScreenPoint(new Vector3(4, 0, 1)), to = Camera.main.WorldToScreenPoint(new Vector3(4, 0, 6));
-		Input.Press(from.x, Screen.height - from.y);
-		Engine.Frame();
-		Input.Release(to.x, Screen.height - to.y);
-		Engine.Frame();
+		Stage.Drag(from.x, Screen.height - from.y, to.x, Screen.height - to.y);
 		Assert.Equal(new Vector3(0, 0, 200), pawn.Obj.rigidbody.force);
 		Assert.Equal(ColorPlayer.Black, Data.hod);
 	}

@@ -13,7 +13,7 @@ using Xunit;
 /// </summary>
 public static class Stage
 {
-	public static void Start()
+	public static void Start(bool offline = true)
 	{
 		Engine.Reset();
 		foreach (Type type in typeof(Data).Assembly.GetTypes())
@@ -28,6 +28,8 @@ public static class Stage
 		Scenes.Register();
 		Engine.LoadLevelNow("Menu");
 		Frames(2);
+		if (offline)
+			Press(Data.GetText("Login/Offline"));
 	}
 
 	/// <summary>A scene of its own that draws the controls under test once a frame.</summary>
@@ -62,6 +64,24 @@ public static class Stage
 		Input.Press(x, y);
 		Engine.Frame();
 		Input.Release(x, y);
+		Engine.Frame();
+	}
+
+	/// <summary>Press at one point, release at another a frame later.</summary>
+	public static void Drag(float x, float y, float toX, float toY)
+	{
+		Input.Press(x, y);
+		Engine.Frame();
+		Input.Release(toX, toY);
+		Engine.Frame();
+	}
+
+	/// <summary>Open the combo box that shows this text and pick its line (from 0).</summary>
+	public static void Choose(string shown, int line)
+	{
+		Rect combo = Find(shown);
+		Click(combo.x + 5, combo.y + 5);
+		Click(combo.x + 5, combo.yMax + combo.height * line + 5);
 		Engine.Frame();
 	}
 

@@ -517,6 +517,7 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 
 	private void GetMessage(EventData eventData)
 	{
+		chat.GetFastMessage(eventData.Parameters[(byte)ParameterCode.ChatMessage].ToString(), room.Players.Find(n => n.Id == (long)eventData.Parameters[(byte)ParameterCode.Id]));
 	}
 
 	private void GetFastMessage(EventData eventData)
