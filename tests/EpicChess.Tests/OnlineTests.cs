@@ -190,6 +190,9 @@ public class OnlineTests
 		Server.Raise((byte)EventCode.IncomingFastMessage, Parameters(ParameterCode.ChatFastMessage, "Привет!", ParameterCode.Id, 8L));
 		Stage.Frames(2);
 		Assert.True(Stage.Shows("Привет!"));
+		Server.Raise((byte)EventCode.IncomingMessage, Parameters(ParameterCode.ChatMessage, "Как дела?", ParameterCode.Id, 8L));
+		Stage.Frames(2);
+		Assert.True(Stage.Shows("Как дела?"));
 
 		Server.Raise((byte)EventCode.ReturnDraw, new Dictionary<byte, object>());
 		Stage.Frames(2);
