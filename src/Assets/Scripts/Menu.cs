@@ -56,6 +56,7 @@ public class Menu : MonoBehaviour
 	private GUITextBox textRoomPassword;
 	private GUIComboBox comboRoomMode;
 	private GUIComboBox comboTimeType;
+	private GUIComboBox comboRoomTime;
 
 	void Start()
 	{
@@ -84,6 +85,7 @@ public class Menu : MonoBehaviour
 		textRoomName = new GUITextBox(new Rect(xRoom, y + step * 2, Screen.width / 5f, Screen.height / 20f), string.Empty);
 		textRoomPassword = new GUITextBox(new Rect(xRoom, y + step * 3, Screen.width / 5f, Screen.height / 20f), string.Empty, true);
 		comboRoomMode = new GUIComboBox(new Rect(xRoom, y + step * 4, Screen.width / 5f, Screen.height / 20f), Array.ConvertAll(networkModes, n => Data.GetText("Mode/" + n)));
+		comboRoomTime = new GUIComboBox(new Rect(xRoom, y + step * 5, Screen.width / 8.5f, Screen.height / 20f), new string[] { Data.GetText("Menu/NoTime"), "30", "60", "120" });
 		comboTimeType = new GUIComboBox(new Rect(xRoom + Screen.width / 8.5f, y + step * 5, Screen.width / 8.5f, Screen.height / 20f), new string[] { Data.GetText("Online/StepIsLimited"), Data.GetText("Online/PerTime") });
 		checkedAI = new GUIChecked(new Rect(x, y + step, Screen.height / 25f, Screen.height / 25f), "Default/CheckBox", Data.AIEnabled);
 		comboLevel = new GUIComboBox(new Rect(comboRect.x, y + step * 2, comboRect.width, comboRect.height), new string[] { "1", "2", "3" });
@@ -247,13 +249,10 @@ public class Menu : MonoBehaviour
 		textRoomPassword.GUIDraw();
 		if (GUIButton.GUIDraw(new Rect(x, y + step * 6, width, height), "Create", Data.GetText("Online/Create"), "Reg"))
 		{
-			PhotonServer.Instance.CreateRoom(textRoomName.Text, textRoomPassword.Text, networkModes[comboRoomMode.CurrentText], PlayerPrefs.GetString("SetFigure") == "Knight" ? "Knight" : "Classic", (TypeTime)comboTimeType.CurrentText, times[comboTime.CurrentText]);
+			PhotonServer.Instance.CreateRoom(textRoomName.Text, textRoomPassword.Text, networkModes[comboRoomMode.CurrentText], PlayerPrefs.GetString("SetFigure") == "Knight" ? "Knight" : "Classic", (TypeTime)comboTimeType.CurrentText, times[comboRoomTime.CurrentText]);
 		}
 		// Выпадающие списки рисуем последними: их строки поверх остального
-		Rect timeRect = comboTime.Rectangle;
-		comboTime.Rectangle = new Rect(x, y + step * 5, Screen.width / 8.5f, height);
-		comboTime.GUIDraw();
-		comboTime.Rectangle = timeRect;
+		comboRoomTime.GUIDraw();
 		comboTimeType.GUIDraw();
 		comboRoomMode.GUIDraw();
 
