@@ -101,9 +101,36 @@ public class OnlineTests
 		Stage.Press(Data.GetText("Login/Enter"));
 		Server.Respond((byte)OperationCode.Login, Parameters(ParameterCode.ReturnCode, (byte)ErrorCode.ErrorPassword));
 		Stage.Frames(2);
-		Assert.True(Stage.Shows(Data.GetText("Login/ErrorLogin")));
-		Assert.False(Stage.Shows(Data.GetText("Login/ErrorPassword")));
+		Assert.True(Stage.Shows(Data.GetText("Login/ErrorPassword")));
+		Assert.False(Stage.Shows(Data.GetText("Login/ErrorLogin")));
 		Assert.Null(PhotonServer.Instance.user);
+	}
+
+	[Fact]
+	public void ARoomThatRefusedThePasswordLeadsBackToTheRoomList()
+	{
+		Login();
+		Stage.Press(Data.GetText("Menu/Online"));
+		Server.Respond((byte)OperationCode.GetAllRoom, Parameters(ParameterCode.RoomName, new[] { "Room" }, ParameterCode.Id, new[] { 3 },
+			ParameterCode.Password, new[] { true }, ParameterCode.Leader, new[] { "bob" }, ParameterCode.TypeGame, new[] { TypeGame.Classic },
+			ParameterCode.TypeTime, new[] { TypeTime.StepIsLimited }, ParameterCode.TimeValue, new[] { 0 }, ParameterCode.CountPlayers, new[] { 1 },
+			ParameterCode.StatusGame, new[] { StatusGame.Open }));
+		Stage.Frames(2);
+		Rect row = Stage.Find("Room");
+		Stage.Click(row.x + 5, row.y + 5);
+		Rect password = Stage.Find(Data.GetText("Online/RoomPassword"));
+		Stage.Click(password.x + 10, password.yMax + 10);
+		Input.Type("wrong");
+		Stage.Frames(1);
+		Stage.Press(Data.GetText("Online/Join"));
+		Assert.Equal("wrong", Sent(OperationCode.JoinRoom)[(byte)ParameterCode.Password]);
+		Server.Respond((byte)OperationCode.JoinRoom, Parameters(ParameterCode.ReturnCode, (byte)ErrorCode.ErrorPassword));
+		Stage.Frames(2);
+		Assert.Equal(StateMenu.SettingRoom, PhotonServer.Instance.menu.state);
+		Stage.Press(Data.GetText("Room/Leave"));
+		Assert.Equal(StateMenu.Online, PhotonServer.Instance.menu.state);
+		Assert.Contains(Server.Sent, o => o.Code == (byte)OperationCode.LeaveRoom);
+		Assert.True(Stage.Shows(Data.GetText("Online/Join")));
 	}
 
 	[Fact]

@@ -368,7 +368,7 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 					menu.loginEnterPasswordError = true;
 					break;
 				case ErrorCode.ErrorPassword:
-					menu.loginEnterLoginError = true;
+					menu.loginEnterPasswordError = true;
 					break;
 				default:
 					break;
