@@ -38,8 +38,10 @@ public class GuiTests
 		GUIComboBox combo = new GUIComboBox(new Rect(100, 100, 200, 30), new[] { "a", "b", "c" });
 		bool picked = false;
 		Stage.Gui(() => picked |= combo.GUIDraw());
+		PlayerPrefs.SetInt("SoundEffectValue", 50);
 		Stage.Click(150, 115);
 		Assert.True(combo.Open);
+		Assert.Equal(0.5f, GameObject.Find("Audio").GetComponents<AudioSource>().First(a => a.clip.name == "ClickComboBox").volume);
 		Assert.True(Controls.messageShowed);
 		Stage.Click(150, 175);
 		Stage.Frames(1);

@@ -89,6 +89,8 @@ public class ModesTests
 		Stage.Press(Data.GetText("Yes"));
 		Stage.Frames(2);
 		Assert.Equal(TypeFigur.Queen, Data.cells[0, 3].figure.Type);
+		Assert.Empty(Data.history);
+		Assert.False(Stage.Shows(Data.GetText("StepBack")));
 
 		Stage.Move(0, 3, 1, 3);
 		Stage.AwaitAI();
@@ -99,6 +101,29 @@ public class ModesTests
 		Assert.Equal(TypeFigur.Queen, Data.cells[0, 3].figure.Type);
 		Assert.Equal(State.Game, Data.state);
 
+	}
+
+	[Fact]
+	public void AfterAWonQuestTheNextQuestFromTheMenuWaitsForThePlayer()
+	{
+		Stage.Play("Quest");
+		Stage.Move(0, 0, 7, 0);
+		Stage.Press(Data.GetText("Yes"));
+		Stage.Frames(2);
+		Stage.Move(0, 3, 7, 3);
+		Assert.True(Data.mat);
+		Stage.Press(Data.GetText("Yes"));
+		Stage.Frames(1);
+		Assert.Equal("Menu", Application.loadedLevelName);
+
+		Stage.Press(Data.GetText("Mode/Quest"));
+		Stage.Choose("Мат в 1 ход", 1);
+		Stage.Press(Data.GetText("Menu/Play"));
+		Stage.Frames(60);
+		Assert.False(Data.moveAI);
+		Assert.Equal(ColorPlayer.White, Data.hod);
+		Assert.Equal(TypeFigur.Rook, Data.cells[7, 4].figure.Type);
+		Assert.Null(Controls.currentMessageBox);
 	}
 
 	[Fact]
@@ -144,6 +169,21 @@ public class ModesTests
 		Assert.Contains(GUI.Record, e => e.StartsWith("Box") && e.Contains("Шаг 2."));
 		Stage.Press("<-");
 		Assert.Contains(GUI.Record, e => e.StartsWith("Box") && e.Contains("Шаг 1."));
+	}
+
+	[Fact]
+	public void AnEducationStepOfBlackGivesBlackTheMove()
+	{
+		Stage.Play("Education");
+		Stage.Move(1, 4, 3, 4);
+		Stage.Press("->");
+		Stage.Move(6, 4, 4, 4);
+		Stage.Press("->");
+		Stage.Press("<-");
+		Assert.Equal(ColorPlayer.Black, Data.hod);
+		Stage.Move(6, 4, 4, 4);
+		Assert.Equal(ColorPlayer.Black, Data.cells[4, 4].figure.Color);
+		Assert.Null(Data.cells[6, 4].figure);
 	}
 
 	[Fact]

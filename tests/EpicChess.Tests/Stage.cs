@@ -153,10 +153,11 @@ public static class Stage
 		Frames(1);
 	}
 
-	/// <summary>Wait until the AI has answered and its move is played.</summary>
+	/// <summary>Wait until the AI has answered and its move is played to the end of its animation.</summary>
 	public static void AwaitAI()
 	{
-		for (int i = 0; i < 3000 && (Data.moveAI || Main.startAI != null && Main.startAI.IsAlive || Data.hod != ColorPlayer.White || Data.state == State.Animation); i++)
+		for (int i = 0; i < 3000 && (Data.moveAI || Main.startAI != null && Main.startAI.IsAlive || Data.hod != ColorPlayer.White || Data.state == State.Animation
+			|| Data.figures.Any(f => f.AnimationSequence.GetCount() > 0)); i++)
 		{
 			Engine.Frame();
 			if (Main.startAI != null && Main.startAI.IsAlive)

@@ -294,6 +294,7 @@ public static class Data
 								string[] cell;
 								cell = steps [i].Split(';');
 								educationFigureAllowedSelect = cells [int.Parse(cell [1]), int.Parse(cell [0])].figure;
+								hod = educationFigureAllowedSelect.Color;
 						}
 						i++;
 						//Разрешаемая точка для хода ПКМ
@@ -1783,6 +1784,7 @@ public static class Data
 				mat = false;
 				pat = false;
 				stepGame = 0;
+				moveAI = false;
 				Application.LoadLevel("Menu");
 				PlayerPrefs.SetInt("MenuState", 0);
 		}
@@ -1814,6 +1816,7 @@ public static class Data
 						}
 				}
 				CreateBoard(board);
+				history = new List<HistoryStep>();
 				Data.hod = ColorPlayer.White;
 				Data.moveAI = false;
 				Main.startAI = null;
@@ -1961,11 +1964,11 @@ public static class Data
 										sources.Find(n => n.clip.name == "ClickButton").Play();
 										break;
 								case TypeSound.ComboBox:
-										sources.Find(n => n.clip.name == "ClickButton").volume = PlayerPrefs.GetInt("SoundEffectValue") / 100f;
+										sources.Find(n => n.clip.name == "ClickComboBox").volume = PlayerPrefs.GetInt("SoundEffectValue") / 100f;
 										sources.Find(n => n.clip.name == "ClickComboBox").Play();
 										break;
 								case TypeSound.CheckBox:
-										sources.Find(n => n.clip.name == "ClickButton").volume = PlayerPrefs.GetInt("SoundEffectValue") / 100f;
+										sources.Find(n => n.clip.name == "ClickCheckBox").volume = PlayerPrefs.GetInt("SoundEffectValue") / 100f;
 										sources.Find(n => n.clip.name == "ClickCheckBox").Play();
 										break;
 						}
