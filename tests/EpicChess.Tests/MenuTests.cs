@@ -46,6 +46,18 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheSettingsDefaultsAreStoredFromTheFirstStart()
+	{
+		Stage.Start();
+		Stage.Press(Data.GetText("Mode/Classic"));
+		Assert.Equal(1f, GameObject.Find("Audio").GetComponents<AudioSource>().First(a => a.clip.name == "ClickButton").volume);
+		Stage.Press(Data.GetText("Menu/Play"));
+		Stage.Frames(3);
+		Assert.Equal("Classic", PlayerPrefs.GetString("SetFigure"));
+		Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("BackLight") && o.name.EndsWith("(Clone)"));
+	}
+
+	[Fact]
 	public void HintsOffInTheSettingsLeaveNoMoveMarks()
 	{
 		Stage.Start();

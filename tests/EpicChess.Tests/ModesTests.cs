@@ -187,7 +187,7 @@ public class ModesTests
 	}
 
 	[Fact]
-	public void ChapaevPushesThePressedPieceTowardTheRelease()
+	public void ChapaevPushesThePressedPieceTowardTheReleaseOverAPieceOrAnEmptySquare()
 	{
 		Stage.Play("Chapaev");
 		Figure pawn = Data.figures.First(f => f.Type == TypeFigur.Pawn && f.Color == ColorPlayer.White && f.Obj.transform.position == new Vector3(4, 0, 1));
@@ -195,16 +195,27 @@ public class ModesTests
 		Stage.Drag(from.x, Screen.height - from.y, to.x, Screen.height - to.y);
 		Assert.Equal(new Vector3(0, 0, 200), pawn.Obj.rigidbody.force);
 		Assert.Equal(ColorPlayer.Black, Data.hod);
+
+		Figure rook = Data.figures.First(f => f.Obj.transform.position == new Vector3(0, 0, 7));
+		from = Camera.main.WorldToScreenPoint(new Vector3(0, 0, 7));
+		to = Camera.main.WorldToScreenPoint(new Vector3(1, 0, 5));
+		Stage.Drag(from.x, Screen.height - from.y, to.x, Screen.height - to.y);
+		Assert.Equal(new Vector3(100, 0, -200), rook.Obj.rigidbody.force);
 	}
 
 	[Fact]
-	public void TripleGivesTheMoveToWhiteBlackAndRedInTurn()
+	public void TripleGivesTheMoveAndTheChosenTimeToWhiteBlackAndRedInTurn()
 	{
-		Stage.Play("Triple");
+		Stage.Start();
+		Stage.Press(Data.GetText("Mode/Triple"));
+		Stage.Choose(Data.GetText("Menu/NoTime"), 1);
+		Stage.Press(Data.GetText("Menu/Play"));
+		Stage.Frames(3);
 		Stage.Move(0, 1, 0, 3);
 		Assert.Equal(ColorPlayer.Black, Data.hod);
 		Stage.Move(4, 6, 4, 4);
 		Assert.Equal(ColorPlayer.Red, Data.hod);
+		Assert.True(Stage.Shows("30"));
 		Stage.Move(0, 10, 0, 8);
 		Assert.Equal(ColorPlayer.White, Data.hod);
 		Assert.Equal(TypeFigur.Pawn, Data.cells[0, 8].figure.Type);
@@ -215,7 +226,6 @@ public class ModesTests
 	{
 		Stage.Play("Classic");
 		Stage.Press(Data.GetText("Menu"));
-		Stage.Press(Data.GetText("ChangeFigure"));
 		Stage.Press(Data.GetText("ChangeFigure"));
 		Assert.Equal("Knight", PlayerPrefs.GetString("SetFigure"));
 		Assert.Equal(32, Engine.Objects.Count(o => o.name.StartsWith("BackLight") && o.name.EndsWith("(Clone)")));

@@ -64,6 +64,11 @@ public class Menu : MonoBehaviour
 		// Язык по умолчанию - русский
 		if (!PlayerPrefs.HasKey("Languge"))
 			PlayerPrefs.SetString("Languge", "Russian");
+		// Настройки по умолчанию, которые показывает экран настроек
+		if (!PlayerPrefs.HasKey("SetFigure"))
+			PlayerPrefs.SetString("SetFigure", "Classic");
+		if (!PlayerPrefs.HasKey("SoundEffectValue"))
+			PlayerPrefs.SetInt("SoundEffectValue", 100);
 		Data.ReadLanguageFile();
 		Data.ReadAssetsBundle();
 		// Первый запуск начинается со входа, из игры возвращаемся в главное меню
@@ -443,6 +448,7 @@ public class Menu : MonoBehaviour
 		Data.typeTime = TypeTime.StepIsLimited;
 		Data.timeValuePlayerWhite = times[comboTime.CurrentText];
 		Data.timeValuePlayerBlack = Data.timeValuePlayerWhite;
+		Data.timeValuePlayerRed = Data.timeValuePlayerWhite;
 		Data.AIEnabled = checkedAI.Flag && (mode == TypeGame.Classic || mode == TypeGame.Izmena);
 		Data.lvlAI = comboLevel.CurrentText;
 		if (mode == TypeGame.Quest)
