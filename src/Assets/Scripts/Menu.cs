@@ -286,7 +286,6 @@ public class Menu : MonoBehaviour
 		Room room = PhotonServer.Instance.room;
 		Player player = PhotonServer.Instance.player;
 		float x = Screen.width / 1.55f, y = Screen.height / 5f, step = Screen.height / 11f, width = Screen.width / 5f, height = Screen.height / 14f;
-		// Выход из комнаты есть и тогда, когда сервер в нее не пустил
 		if (GUIButton.GUIDraw(new Rect(x, y + step * 5, width, height), "Leave", Data.GetText("Room/Leave"), "Reg"))
 		{
 			PhotonServer.Instance.exitGame = ExitGame.Exit;
