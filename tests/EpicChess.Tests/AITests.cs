@@ -120,6 +120,20 @@ public class AITests
 	}
 
 	[Fact]
+	public void TakesEnPassantOnlyThePawnThatJustJumped()
+	{
+		AlgorithmicAI ai = AI(EBoardEvaluation.Board, 0, Board(
+			"... ... ... ... BK0 ... ... ...", Empty, Empty, Empty, "... ... ... BP3 ... ... ... ...",
+			"... ... ... ... WP4 ... ... ...", Empty, "... ... ... ... WK0 ... ... ..."));
+		Assert.NotEqual(At(2, 4), ai.Step(At(2, 4), At(3, 4))[1]);
+
+		ai = AI(EBoardEvaluation.Board, 0, Board(
+			"... ... ... ... BK0 ... ... ...", Empty, Empty, Empty, "... ... ... BP3 ... ... ... ...",
+			Empty, "... ... ... ... WP4 ... ... ...", "... ... ... ... WK0 ... ... ..."));
+		Assert.Equal(new[] { At(3, 3), At(2, 4) }, ai.Step(At(1, 4), At(3, 4)));
+	}
+
+	[Fact]
 	public void UnderIzmenaTheTakingPieceChangesColour()
 	{
 		AlgorithmicAI ai = AI(EBoardEvaluation.Izmena, 0, Board(

@@ -101,6 +101,18 @@ public class CallsTests
 	}
 
 	[Fact]
+	public void AMarkLeftFromAnotherSelectedPieceIsRemovedFromItsCell()
+	{
+		Stage.Play("Classic");
+		ResolutionMove marks = new ResolutionMove();
+		marks.Update(Data.cells[0, 6].figure);
+		marks.Update(Data.cells[1, 5].figure);
+		marks.RemoveResolutionCell(Data.cells[2, 5]);
+		Assert.Single(Engine.Objects, o => o.name == "Move(Clone)");
+		Assert.Equal(Data.cells[3, 5].GetPositionFigure(), GameObject.Find("Move(Clone)").transform.position);
+	}
+
+	[Fact]
 	public void CurveBezieAndToVector3()
 	{
 		Vector3[] p = { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(1, 1, 0) };

@@ -107,6 +107,18 @@ public class GuiTests
 		Stage.Click(200, 200);
 		Assert.Equal(1, row);
 		Assert.True(Stage.Shows("two"));
+
+		GUITable even = new GUITable(new Rect(100, 100, 400, 300), new[] { "N", "Name" });
+		for (int i = 0; i < 8; i++)
+			lines.Add(new[] { i.ToString(), "more" });
+		row = -1;
+		Stage.Gui(() => { int r = even.GUIDraw(lines, row); if (r >= 0) row = r; });
+		Assert.True(Stage.Shows("Name"));
+		Input.MoveMouse(200, 200);
+		Input.Scroll(-1);
+		Stage.Frames(1);
+		Stage.Click(200, 110);
+		Assert.Equal(-1, row);
 	}
 
 	[Fact]
@@ -127,6 +139,9 @@ public class GuiTests
 		Input.Scroll(-1);
 		Stage.Frames(1);
 		Assert.Equal(10, container.scrollVertical, 3);
+		near.SetAlignment(Alignment.DownRigth);
+		Assert.Equal(new Rect(250, 170, 50, 30), near.Rectangle);
+		Assert.Equal(new Rect(150, 70, 50, 30), near.LocalRect);
 	}
 
 	[Fact]

@@ -169,6 +169,8 @@ public class OnlineTests
 			ParameterCode.StatusGame, new[] { StatusGame.Open }));
 		Stage.Frames(2);
 		Assert.True(Stage.Shows("Room"));
+		Stage.Press(Data.GetText("Online/Create"));
+		Assert.Equal("alice", Sent(OperationCode.CreateRoom)[(byte)ParameterCode.CreatorLogin]);
 		Rect row = Stage.Find("Room");
 		Stage.Click(row.x + 5, row.y + 5);
 		Stage.Press(Data.GetText("Online/Join"));
@@ -208,6 +210,22 @@ public class OnlineTests
 		Assert.False(Data.showProfile);
 		Assert.Null(Controls.currentMessageBox);
 		Assert.Equal(State.Game, Data.state);
+	}
+
+	[Fact]
+	public void AStalemateIsSentToTheServerAsADraw()
+	{
+		Login();
+		EnterRoom(StatusGame.Open);
+		byte[] board = new byte[64];
+		board[4] = 6;
+		board[14] = 5;
+		board[63] = 12;
+		Server.Raise((byte)EventCode.GameCreated, new Dictionary<byte, object> { { 7, (int)TypeGame.Classic }, { 15, board }, { 16, (int)ColorPlayer.White } });
+		Stage.Frames(4);
+		Stage.Move(1, 6, 5, 6);
+		Assert.True(Data.pat);
+		Assert.Equal((byte)3, Sent(OperationCode.EndGame)[(byte)ParameterCode.TypeEndGame]);
 	}
 
 	[Fact]

@@ -76,6 +76,14 @@ public class RulesTests
 	public void APawnTakenEnPassantLeavesTheBoard()
 	{
 		Stage.Position("Classic",
+			"... ... ... ... BK0 ... ... ...", Empty, "... ... BP2 ... ... ... ... ...",
+			"... WP1 ... ... WP4 WP5 ... ...", Empty, Empty, Empty, "... ... ... ... WK0 ... ... ...");
+		Data.hod = ColorPlayer.Black;
+		Data.cells[5, 2].figure.Moving(Data.cells[4, 2]);
+		Assert.False(Can(4, 1, 5, 2));
+		Assert.False(Can(4, 4, 5, 5));
+
+		Stage.Position("Classic",
 			"... ... ... ... BK0 ... ... ...", "... ... ... BP3 ... ... ... ...", Empty,
 			"... ... ... ... WP4 ... ... ...", Empty, Empty, Empty, "... ... ... ... WK0 ... ... ...");
 		Data.hod = ColorPlayer.Black;
@@ -118,6 +126,8 @@ public class RulesTests
 		Data.cells[1, 6].figure.Moving(Data.cells[5, 6]);
 		Assert.True(Data.Pat(ColorPlayer.Black));
 		Assert.Equal(StatePause.MatPat, Data.statePause);
+		Stage.Frames(1);
+		Assert.True(Stage.Shows(Data.GetText("Rezult/Draw")) && Stage.Shows(Data.GetText("Pat") + "Black!"));
 
 		Stage.Position("Classic",
 			"... ... ... ... ... ... ... BK0", Empty, Empty, Empty, Empty, Empty, Empty,

@@ -1272,15 +1272,15 @@ public static class Data
 						{
 								if (item.Type == TypeFigur.Pawn)
 								{
-										if ((item.Color == ColorPlayer.White && item.Cell.point.y == 7) || item.Cell.point.y == 11)
+										if (item.Color == ColorPlayer.White && (item.Cell.point.y == 7 || item.Cell.point.y == 11))
 										{
 												return item;
 										}
-										if ((item.Color == ColorPlayer.Black && item.Cell.point.y == 0) || item.Cell.point.y == 11)
+										if (item.Color == ColorPlayer.Black && (item.Cell.point.y == 0 || item.Cell.point.y == 11))
 										{
 												return item;
 										}
-										if ((item.Color == ColorPlayer.Red && item.Cell.point.y == 0) || item.Cell.point.y == 7)
+										if (item.Color == ColorPlayer.Red && (item.Cell.point.y == 0 || item.Cell.point.y == 7))
 										{
 												return item;
 										}
@@ -1336,7 +1336,7 @@ public static class Data
 						{
 								if (typeGame != TypeGame.Quest)
 								{
-										Controls.AddMessage(new GUIMessageBox((mat ? "Проиграл " : "Пат ") + hod + "!", MessageButton.Ok));
+										Controls.AddMessage(new GUIMessageBox((!pat ? "Проиграл " : "Пат ") + hod + "!", MessageButton.Ok));
 								} else
 								{
 										if (pat)
@@ -1475,6 +1475,7 @@ public static class Data
 				{
 						case RezultGame.Win:
 						case RezultGame.Lose:
+						case RezultGame.Draw:
 								if (typeGame == TypeGame.Quest)
 								{
 										//Фон
@@ -1507,13 +1508,13 @@ public static class Data
 										//Кнопка ОК
 										GUIButton button = new GUIButton(new Rect(Screen.width / 6.77305f, Screen.height / 4.933884f, Screen.width / 4.591346f, Screen.height / 15.30769f), "ButtonYes", Data.GetText("Rezult/End"), "Reg");
 										//Заголовок сообщения
-										GUILabel labelTitle = new GUILabel(new Rect(0, 0, Screen.width / 1.989583f, Screen.height / 12.70213f), Data.GetText("Rezult/" + (!AIEnabled || rezult == RezultGame.Win ? "Win" : "Lose")), new Color32(194, 152, 79, 255), TextAnchor.MiddleCenter, "Bold");
+										GUILabel labelTitle = new GUILabel(new Rect(0, 0, Screen.width / 1.989583f, Screen.height / 12.70213f), Data.GetText("Rezult/" + (rezult == RezultGame.Draw ? "Draw" : !AIEnabled || rezult == RezultGame.Win ? "Win" : "Lose")), new Color32(194, 152, 79, 255), TextAnchor.MiddleCenter, "Bold");
 										GUIContainer container;
 										GUIMessageBox messageBox;
-										if (AIEnabled)
+										if (AIEnabled || rezult == RezultGame.Draw)
 										{
 												//Сообщение
-												GUIRichLabel labelMessage = new GUIRichLabel(new Rect(Screen.width / 238.75f, Screen.height / 11.94f, Screen.width / 2.010526f, Screen.height / 9.184615f), (mat ? Data.GetText("Lose") : Data.GetText("Pat")) + hod + "!", (int)((Screen.height / 9.184615f) / 3), TextAnchor.MiddleCenter);
+												GUIRichLabel labelMessage = new GUIRichLabel(new Rect(Screen.width / 238.75f, Screen.height / 11.94f, Screen.width / 2.010526f, Screen.height / 9.184615f), (!pat ? Data.GetText("Lose") : Data.GetText("Pat")) + hod + "!", (int)((Screen.height / 9.184615f) / 3), TextAnchor.MiddleCenter);
 												//Список действующих объектов
 												container = new GUIContainer(new Rect(Screen.width / 2 - Screen.width / 1.977226f / 2f, Screen.height / 2 - Screen.height / 3.262295f / 2f, Screen.width / 1.977226f + 1f, Screen.height / 3.262295f + 1f), 
 						                                          new GUIObject[]

@@ -1192,7 +1192,8 @@ public class Figure {
                 }
                 
                 // атака на проходе
-                if(newCell.point.x==5 && cell.point.x==4 && Mathf.Abs(newCell.point.y-cell.point.y)==1 && Data.cells[4,newCell.point.y].figure!=null && Data.cells[4,newCell.point.y].figure.Type==TypeFigur.Pawn){
+                if(newCell.point.x==5 && cell.point.x==4 && Mathf.Abs(newCell.point.y-cell.point.y)==1 && Data.cells[4,newCell.point.y].figure!=null && Data.cells[4,newCell.point.y].figure.Type==TypeFigur.Pawn
+                   && Data.history.Count>0 && Data.history[Data.history.Count-1].OldCell==Data.cells[6,newCell.point.y] && Data.history[Data.history.Count-1].NewCell==Data.cells[4,newCell.point.y]){
                     pawnFirstJump = Data.cells[4,newCell.point.y].figure;
                     return RezultPoddavkiHod(newCell);
                 }
@@ -1211,7 +1212,8 @@ public class Figure {
                 }
                 
                 // атака на проходе
-                if(newCell.point.x==2 && cell.point.x==3 && Mathf.Abs(newCell.point.y-cell.point.y)==1 && Data.cells[3,newCell.point.y].figure!=null && Data.cells[3,newCell.point.y].figure.Type==TypeFigur.Pawn){
+                if(newCell.point.x==2 && cell.point.x==3 && Mathf.Abs(newCell.point.y-cell.point.y)==1 && Data.cells[3,newCell.point.y].figure!=null && Data.cells[3,newCell.point.y].figure.Type==TypeFigur.Pawn
+                   && Data.history.Count>0 && Data.history[Data.history.Count-1].OldCell==Data.cells[1,newCell.point.y] && Data.history[Data.history.Count-1].NewCell==Data.cells[3,newCell.point.y]){
                     pawnFirstJump = Data.cells[3,newCell.point.y].figure;
                     return RezultPoddavkiHod(newCell);
                 }
@@ -1632,14 +1634,14 @@ public class Figure {
 
                             if(Data.pat)
                                 hod = 3;
-                            if(Data.mat)
+                            else if(Data.mat)
                                 hod = PhotonServer.Instance.player.Color != Data.hod ? (byte)1 : (byte)2;
 
                             PhotonServer.Instance.EndGame(hod, 1);
                         }
                     }else{
                         // Окно с сообщением, об окончании матча
-                        Controls.AddMessage(Data.GetMessageBoxEndGame((Data.AIEnabled) ? ( (Data.hod==ColorPlayer.Black) ? RezultGame.White : RezultGame.Black) : RezultGame.White));
+                        Controls.AddMessage(Data.GetMessageBoxEndGame(Data.pat ? RezultGame.Draw : ( (Data.hod==ColorPlayer.Black) ? RezultGame.White : RezultGame.Black)));
                     }
 
                     Data.state = State.Pause;

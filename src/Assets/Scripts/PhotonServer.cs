@@ -217,7 +217,7 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 		PhotonPeer.OpCustom((byte)OperationCode.CreateRoom, new Dictionary<byte, object> { 
 			{ (byte)ParameterCode.RoomName, name }, 
 			{ (byte)ParameterCode.Password, password},
-			{ (byte)ParameterCode.CreatorLogin, "DemoHost"},
+			{ (byte)ParameterCode.CreatorLogin, user.Login},
 			{ (byte)ParameterCode.TypeGame, type},
 			{ (byte)ParameterCode.TypeArena, typeBoard},
 			{ (byte)ParameterCode.TypeTime, typeTime},

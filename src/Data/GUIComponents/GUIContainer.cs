@@ -140,7 +140,7 @@ using UnityEngine;
 					rect = new Rect(rect.x - ((GUIContainer)Parent).scrollHorizontal, rect.y - ((GUIContainer)Parent).scrollVertical, rect.width, rect.height);
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					scrollVertical -= Input.GetAxis("Mouse ScrollWheel")*Time.deltaTime*500;
-				if (Input.touchCount == 1)
+				if (Input.touchCount == 1 && rect.Contains(new Vector2(Input.GetTouch(0).position.x, Screen.height - Input.GetTouch(0).position.y)))
 					scrollVertical +=Input.GetTouch(0).deltaPosition.y*3; //тут разницу позиции между прошлым положением пальца и текущем)) так как это каждый кадр проверяется, разница небольша, но плавная
 
 			}

@@ -45,6 +45,8 @@ namespace EpicChessAI
 
 		private string[,] cells = new string[8, 8];
 		private bool[,] moved = new bool[8, 8];
+		// Столбец пешки, только что сделавшей двойной ход: её можно взять на проходе
+		private int jump = -1;
 		private EBoardEvaluation evaluation;
 
 		private static readonly int[,] knightSteps = { { 1, 2 }, { 2, 1 }, { -1, 2 }, { -2, 1 }, { 1, -2 }, { 2, -1 }, { -1, -2 }, { -2, -1 } };
@@ -80,6 +82,7 @@ namespace EpicChessAI
 			evaluation = other.evaluation;
 			cells = (string[,])other.cells.Clone();
 			moved = (bool[,])other.moved.Clone();
+			jump = other.jump;
 		}
 
 		public ChessBoard Clone()
@@ -217,8 +220,8 @@ namespace EpicChessAI
 							continue;
 						if (cells[x + f, y + d] != null && cells[x + f, y + d][0] != color)
 							moves.Add(new Move(x, y, x + f, y + d));
-						// Взятие на проходе, как в Figure.MovePawn: пешка рядом
-						if (cells[x + f, y + d] == null && x == (color == 'W' ? 3 : 4) && cells[x, y + d] != null && cells[x, y + d][0] != color && Type(cells[x, y + d]) == 'P')
+						// Взятие на проходе, как в Figure.MovePawn: пешка рядом, только что сделавшая двойной ход
+						if (cells[x + f, y + d] == null && x == (color == 'W' ? 3 : 4) && y + d == jump && cells[x, y + d] != null && cells[x, y + d][0] != color && Type(cells[x, y + d]) == 'P')
 							moves.Add(new Move(x, y, x + f, y + d));
 					}
 					break;
@@ -307,6 +310,7 @@ namespace EpicChessAI
 			cells[move.From.x, move.From.y] = null;
 			moved[move.To.x, move.To.y] = true;
 			moved[move.From.x, move.From.y] = false;
+			jump = Type(figure) == 'P' && Math.Abs(move.To.x - move.From.x) == 2 ? move.To.y : -1;
 			if (attack && evaluation == EBoardEvaluation.Izmena && Type(figure) != 'K')
 			{
 				// Figure.IzmenaFigure: фигура переходит к противнику и исчезает, если этим открыт шах своему королю

@@ -25,6 +25,7 @@ public class ResolutionMove
 			}
 			
 			Object.DestroyImmediate(GameObject.Find("Move"));
+			objs.Clear();
 			
 			if(selectFigure != null) 
 			{

@@ -187,7 +187,7 @@ public abstract class GUIObject
                 }
                 else
                 {
-                    rect.x = parent.rect.width / 2 - rect.width / 2;
+                    rect.x = parent.rect.x + parent.rect.width / 2 - rect.width / 2;
                     rect.y = parent.rect.y;
                 }
                 break;
@@ -199,7 +199,7 @@ public abstract class GUIObject
                 }
                 else
                 {
-                    rect.x = parent.rect.width - rect.width;
+                    rect.x = parent.rect.x + parent.rect.width - rect.width;
                     rect.y = parent.rect.y;
                 }
                 break;
@@ -213,7 +213,7 @@ public abstract class GUIObject
                 else
                 {
                     rect.x = parent.rect.x;
-                    rect.y = parent.rect.height / 2 - rect.height / 2;
+                    rect.y = parent.rect.y + parent.rect.height / 2 - rect.height / 2;
                 }
                 break;
 
@@ -225,8 +225,8 @@ public abstract class GUIObject
                 }
                 else
                 {
-                    rect.x = parent.rect.width / 2 - rect.width / 2;
-                    rect.y = parent.rect.height / 2 - rect.height / 2;
+                    rect.x = parent.rect.x + parent.rect.width / 2 - rect.width / 2;
+                    rect.y = parent.rect.y + parent.rect.height / 2 - rect.height / 2;
                 }
                 break;
 
@@ -238,8 +238,8 @@ public abstract class GUIObject
                 }
                 else
                 {
-                    rect.x = parent.rect.width - rect.width;
-                    rect.y = parent.rect.height / 2 - rect.height / 2;
+                    rect.x = parent.rect.x + parent.rect.width - rect.width;
+                    rect.y = parent.rect.y + parent.rect.height / 2 - rect.height / 2;
                 }
                 break;
 
@@ -252,7 +252,7 @@ public abstract class GUIObject
                 else
                 {
                     rect.x = parent.rect.x;
-                    rect.y = parent.rect.height - rect.height;
+                    rect.y = parent.rect.y + parent.rect.height - rect.height;
                 }
                 break;
 
@@ -264,8 +264,8 @@ public abstract class GUIObject
                 }
                 else
                 {
-                    rect.x = parent.rect.width / 2 - rect.width / 2;
-                    rect.y = parent.rect.height - rect.height;
+                    rect.x = parent.rect.x + parent.rect.width / 2 - rect.width / 2;
+                    rect.y = parent.rect.y + parent.rect.height - rect.height;
                 }
                 break;
 
@@ -277,8 +277,8 @@ public abstract class GUIObject
                 }
                 else
                 {
-                    rect.x = parent.rect.width - rect.width;
-                    rect.y = parent.rect.height - rect.height;
+                    rect.x = parent.rect.x + parent.rect.width - rect.width;
+                    rect.y = parent.rect.y + parent.rect.height - rect.height;
                 }
                 break;
             case Alignment.Top:
@@ -308,7 +308,7 @@ public abstract class GUIObject
                 }
                 else
                 {
-                    rect.x = parent.rect.width - rect.width;
+                    rect.x = parent.rect.x + parent.rect.width - rect.width;
                 }
                 break;
             case Alignment.Down:
@@ -318,10 +318,11 @@ public abstract class GUIObject
                 }
                 else
                 {
-                    rect.y = parent.rect.height - rect.height;
+                    rect.y = parent.rect.y + parent.rect.height - rect.height;
                 }
                 break;
         }
+        Rectangle = rect;
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ public class GUITable : GUIObject
         for (int numb = 0; numb < column.Length; numb++)
         {
             Rect rect = GetRectangle(numb);
-            if (rect.xMax < Rectangle.xMax)
+            if (rect.xMax <= Rectangle.xMax)
                 DrawColumn(rect, numb, lines);
         }
         if (Rectangle.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
@@ -70,7 +70,7 @@ public class GUITable : GUIObject
             if (Input.GetMouseButtonDown(0))
             {
                 Rect rect = GetRectLine(i);
-                if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
+                if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && rect.yMax < Rectangle.yMax && rect.y >= Rectangle.y + rect.height - 1)
                 {
                     return i;
                 }
