@@ -400,7 +400,7 @@ public static class Data
 						}
 				}
 				//Определение параметров игры
-				typeGame = (TypeGame)(int)Parameters [(byte)7];
+				typeGame = (TypeGame)(int)Parameters [(byte)ParameterCode.TypeGame];
 				typeTime = PhotonServer.Instance.room.TypeTime;
 				timeValuePlayerWhite = PhotonServer.Instance.room.TimeValue;
 				timeValuePlayerBlack = timeValuePlayerWhite;
@@ -409,7 +409,7 @@ public static class Data
 				CreateFigureNetwork(Parameters);
 				//Установка значений
 				state = State.Game;
-				hod = (ColorPlayer)(int)Parameters [(byte)16];
+				hod = (ColorPlayer)(int)Parameters [(byte)ParameterCode.CurrentColor];
 		}
 		
 		/// <summary>
@@ -577,7 +577,7 @@ public static class Data
 		/// <param name="Parameters">Parameters.</param>
 		private static void CreateFigureNetwork(Dictionary<byte,object> Parameters)
 		{
-				byte[] pole = (byte[])Parameters [(byte)15];
+				byte[] pole = (byte[])Parameters [(byte)ParameterCode.Board];
 				
 				for (int i = 0; i < 8 * 8; i++)
 				{

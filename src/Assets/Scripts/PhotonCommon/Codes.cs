@@ -28,7 +28,7 @@ namespace PhotonCommon
 	}
 
 	/// <summary>
-	/// Коды параметров; TypeGame, Board и CurrentColor Data.CreateGameNetwork читает по числу (7, 15, 16)
+	/// Коды параметров
 	/// </summary>
 	public enum ParameterCode : byte
 	{
@@ -38,7 +38,7 @@ namespace PhotonCommon
 		Email,
 		LoginEmail,
 		ReturnCode,
-		TypeGame = 7,
+		TypeGame,
 		Logo,
 		RoomName,
 		RoomId,
@@ -46,8 +46,8 @@ namespace PhotonCommon
 		TypeArena,
 		TypeTime,
 		TimeValue,
-		Board = 15,
-		CurrentColor = 16,
+		Board,
+		CurrentColor,
 		Dialog,
 		TypeExitRoom,
 		Ready,
