@@ -670,7 +670,7 @@ public class Main : MonoBehaviour
                         {
                             if (GUIButton.GUIDraw(new Rect(Screen.width / 2.417722f, Screen.height / 1.944625f, Screen.width / 5.684524f, Screen.height / 13.56818f), "Draw", Data.GetText("Draw"), "Reg"))
                             {
-                                PhotonServer.Instance.OfferDraw((byte)0);
+                                PhotonServer.Instance.OfferDraw(0);
                                 Data.state = State.Game;
                             }
                         }
@@ -710,10 +710,10 @@ public class Main : MonoBehaviour
                         GUILabel.GUIDraw(new Rect(Screen.width / 2 - (Screen.width / 1.977226f) / 2.0f, Screen.height / 2 - (Screen.height / 3.262295f) / 2.0f, Screen.width / 1.989583f, Screen.height / 12.70213f), Data.GetText("Draw"), new Color32(194, 152, 79, 255), TextAnchor.MiddleCenter, "Bold");
                         GUIRichLabel.GUIDraw(new Rect(Screen.width / 2 - (Screen.width / 1.977226f) / 2.0f + Screen.width / 238.75f, Screen.height / 2 - (Screen.height / 3.262295f) / 2.0f + Screen.height / 11.94f, Screen.width / 2.010526f, Screen.height / 9.184615f), Data.GetText("OfferDraw"), (int)(Screen.height / 9.184615f / 3.0f), TextAnchor.MiddleCenter);
                         if (GUIButton.GUIDraw(new Rect(Screen.width / 2 - (Screen.width / 1.977226f) / 2.0f + Screen.width / 6.773050f - Screen.width / 6.591346f / 1.9f, Screen.height / 2 - (Screen.height / 3.262295f) / 2.0f + Screen.height / 4.933884f, Screen.width / 6.591346f, Screen.height / 15.30769f), "ButtonYes", Data.GetText("Yes"), "Reg"))
-                            PhotonServer.Instance.OfferDraw((byte)1);
+                            PhotonServer.Instance.OfferDraw(1);
                         if (GUIButton.GUIDraw(new Rect(Screen.width / 2 - (Screen.width / 1.977226f) / 2.0f + Screen.width / 6.773050f + Screen.width / 6.591346f / 1.9f, Screen.height / 2 - (Screen.height / 3.262295f) / 2.0f + Screen.height / 4.933884f, Screen.width / 6.591346f, Screen.height / 15.30769f), "ButtonNo", Data.GetText("No"), "Reg"))
                         {
-                            PhotonServer.Instance.OfferDraw((byte)2);
+                            PhotonServer.Instance.OfferDraw(2);
                             Data.state = State.Game;
                         }
                         break;

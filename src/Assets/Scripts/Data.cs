@@ -1636,7 +1636,7 @@ public static class Data
 								//Победитель
 								labelWin = new GUILabel(new Rect(Screen.width / 50.26316f, Screen.height / 5.796116f, Screen.width / 7.234848f, Screen.height / 18.65625f), Data.GetText("Rezult/labelWin"), TextAnchor.MiddleLeft, "Bold");
 								//Проигравший
-								labelLose = new GUILabel(new Rect(new Rect(Screen.width / 50.26316f, Screen.height / 4.234043f, Screen.width / 7.234848f, Screen.height / 18.65625f)), Data.GetText("Rezult/labelLose"), TextAnchor.MiddleLeft, "Bold");
+								labelLose = new GUILabel(new Rect(Screen.width / 50.26316f, Screen.height / 4.234043f, Screen.width / 7.234848f, Screen.height / 18.65625f), Data.GetText("Rezult/labelLose"), TextAnchor.MiddleLeft, "Bold");
 				
 								//Список действующих объектов
 								container = new GUIContainer(new Rect(Screen.width / 2 - Screen.width / 1.921529f / 2f, Screen.height / 2 - Screen.height / 1.470443f / 2f, Screen.width / 1.921529f + 1f, Screen.height / 1.470443f + 1f), 
@@ -1675,7 +1675,7 @@ public static class Data
 								//Первый игрок
 								labelWin = new GUILabel(new Rect(Screen.width / 50.26316f, Screen.height / 5.796116f, Screen.width / 7.234848f, Screen.height / 18.65625f), Data.GetText("Rezult/labelPlayer1"), TextAnchor.MiddleLeft, "Bold");
 								//Второй игрок
-								labelLose = new GUILabel(new Rect(new Rect(Screen.width / 50.26316f, Screen.height / 4.234043f, Screen.width / 7.234848f, Screen.height / 18.65625f)), Data.GetText("Rezult/labelPlayer2"), TextAnchor.MiddleLeft, "Bold");
+								labelLose = new GUILabel(new Rect(Screen.width / 50.26316f, Screen.height / 4.234043f, Screen.width / 7.234848f, Screen.height / 18.65625f), Data.GetText("Rezult/labelPlayer2"), TextAnchor.MiddleLeft, "Bold");
 				
 								//Список действующих объектов
 								container = new GUIContainer(new Rect(Screen.width / 2 - Screen.width / 1.921529f / 2f, Screen.height / 2 - Screen.height / 1.470443f / 2f, Screen.width / 1.921529f + 1f, Screen.height / 1.470443f + 1f), 

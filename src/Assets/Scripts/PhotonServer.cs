@@ -135,7 +135,7 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 				LoginEnter(operationResponse);
 				break;
 			case (byte)OperationCode.GetRoom:
-				GetRoomData((Dictionary<byte, object>)operationResponse.Parameters);
+				GetRoomData(operationResponse.Parameters);
 				break;
 			case (byte)OperationCode.JoinRoom:
 				JoinRoom(operationResponse);
@@ -144,7 +144,7 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 				GetAllRoom(operationResponse);
 				break;
 			case (byte)OperationCode.GetUrlEvaluation:
-				Application.OpenURL((string)((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.Url]);
+				Application.OpenURL((string)operationResponse.Parameters[(byte)ParameterCode.Url]);
 				break;
 			case (byte)OperationCode.Registration:
 				Registration(operationResponse);
@@ -185,22 +185,22 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 				break;
 			
 			case EventCode.UpdateRoom:
-				GetRoomData((Dictionary<byte, object>)eventData.Parameters);
+				GetRoomData(eventData.Parameters);
 				break;
 			case EventCode.ExitRoom:
-				EventLeaveRoom((Dictionary<byte, object>)eventData.Parameters);
+				EventLeaveRoom(eventData.Parameters);
 				break;
 			case EventCode.ReturnAllCountry:
-				ReturnAllCountry((Dictionary<byte, object>)eventData.Parameters);
+				ReturnAllCountry(eventData.Parameters);
 				break;
 			case EventCode.UpdateFindPlayer:
 				menu.searchGameStarted = true;
 				break;
 			case EventCode.ReturnDraw:
-				ReturnDraw((Dictionary<byte, object>)eventData.Parameters);
+				ReturnDraw(eventData.Parameters);
 				break;
 			case EventCode.ReturnEndGame:
-				ResponseEndGame((Dictionary<byte, object>)eventData.Parameters);
+				ResponseEndGame(eventData.Parameters);
 				break;
 		}
 	}
@@ -343,13 +343,13 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 
 	public void LoginEnter(OperationResponse operationResponse)
 	{
-		if ((byte)((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.ReturnCode] == (byte)ErrorCode.OK)
+		if ((byte)operationResponse.Parameters[(byte)ParameterCode.ReturnCode] == (byte)ErrorCode.OK)
 		{
 			user = new User(
-				(long)((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.Id],
-				((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.Login].ToString(),
-				((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.Email].ToString(),
-				((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.Logo].ToString());
+				(long)operationResponse.Parameters[(byte)ParameterCode.Id],
+				operationResponse.Parameters[(byte)ParameterCode.Login].ToString(),
+				operationResponse.Parameters[(byte)ParameterCode.Email].ToString(),
+				operationResponse.Parameters[(byte)ParameterCode.Logo].ToString());
 
 			if (menu.checkedSaveEmail.Flag)
 				PlayerPrefs.SetString("SaveEmail", user.Email);
@@ -361,7 +361,7 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 		}
 		else
 		{
-			switch ((ErrorCode)(byte)((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.ReturnCode])
+			switch ((ErrorCode)(byte)operationResponse.Parameters[(byte)ParameterCode.ReturnCode])
 			{
 				case ErrorCode.NotExist:
 					menu.loginEnterLoginError = true;
@@ -406,16 +406,16 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 	private void GetAllRoom(OperationResponse operationResponse)
 	{
 		rooms.Clear();
-		for (int i = 0; i < ((string[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.RoomName]).Length; i++)
-			rooms.Add(new Room(((int[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.Id])[i],
-				((string[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.RoomName])[i],
-				((bool[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.Password])[i],
-				((string[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.Leader])[i],
-				((TypeGame[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.TypeGame])[i],
-				((TypeTime[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.TypeTime])[i],
-				((int[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.TimeValue])[i],
-				((int[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.CountPlayers])[i],
-				((StatusGame[])((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.StatusGame])[i]));
+		for (int i = 0; i < ((string[])operationResponse.Parameters[(byte)ParameterCode.RoomName]).Length; i++)
+			rooms.Add(new Room(((int[])operationResponse.Parameters[(byte)ParameterCode.Id])[i],
+				((string[])operationResponse.Parameters[(byte)ParameterCode.RoomName])[i],
+				((bool[])operationResponse.Parameters[(byte)ParameterCode.Password])[i],
+				((string[])operationResponse.Parameters[(byte)ParameterCode.Leader])[i],
+				((TypeGame[])operationResponse.Parameters[(byte)ParameterCode.TypeGame])[i],
+				((TypeTime[])operationResponse.Parameters[(byte)ParameterCode.TypeTime])[i],
+				((int[])operationResponse.Parameters[(byte)ParameterCode.TimeValue])[i],
+				((int[])operationResponse.Parameters[(byte)ParameterCode.CountPlayers])[i],
+				((StatusGame[])operationResponse.Parameters[(byte)ParameterCode.StatusGame])[i]));
 	}
 
 	private void GetRoomData(Dictionary<byte, object> Parameters)
@@ -527,7 +527,7 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 
 	private void Registration(OperationResponse operationResponse)
 	{
-		if((bool)((Dictionary<byte, object>)operationResponse.Parameters)[(byte)ParameterCode.MessageBox])
+		if((bool)operationResponse.Parameters[(byte)ParameterCode.MessageBox])
 		{
 			menu.state = StateMenu.Login;
 			Controls.AddMessage(Data.GetMessageBoxRegistrationComplite());

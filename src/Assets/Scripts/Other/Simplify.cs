@@ -69,7 +69,7 @@ public static class Simplify
 			
 	static float _B (int i, int n, float t)
 	{
-		return (Factorial(n)/(Factorial(i)*Factorial(n-i)))*(float)Mathf.Pow(t,i)*(float)Mathf.Pow(1-t,n-i);
+		return (Factorial(n)/(Factorial(i)*Factorial(n-i)))*Mathf.Pow(t,i)*Mathf.Pow(1-t,n-i);
 	}
 	
 	static float Factorial (int f)
