@@ -105,7 +105,7 @@ public class Main : MonoBehaviour
 
         message = new GUIMessageBox(string.Empty);
 
-        ResolutionMove.UpbateBackLight();
+        ResolutionMove.UpdateBackLight();
         
         if (Controls.currentMessageBox != null) Controls.RemoveMessage();
 	}
@@ -370,7 +370,7 @@ public class Main : MonoBehaviour
 
 			GameObject.Find("Directional light").light.intensity = PlayerPrefs.GetInt("Brightness", 50) / 100.0f;
 
-			ResolutionMove.UpbateBackLight();
+			ResolutionMove.UpdateBackLight();
 
 			timeUpdateHistory -= 1;
 		}
@@ -655,7 +655,7 @@ public class Main : MonoBehaviour
                                 if (GUIButton.GUIDraw(new Rect(Screen.width / 2.417722f, Screen.height / 1.944625f, Screen.width / 5.684524f, Screen.height / 13.56818f), "ChangeSetFigure", Data.GetText("ChangeFigure"), "Reg"))
                                 {
                                     Data.LoadFigureNewSet((PlayerPrefs.GetString("SetFigure") == "Classic") ? "Knight" : "Classic");
-                                    ResolutionMove.UpbateBackLight();
+                                    ResolutionMove.UpdateBackLight();
                                 }
                             }
                             else if (GUIButton.GUIDraw(new Rect(Screen.width / 2.417722f, Screen.height / 1.944625f, Screen.width / 5.684524f, Screen.height / 13.56818f), "Restart", Data.GetText("Restart"), "Reg"))
@@ -759,7 +759,7 @@ public class Main : MonoBehaviour
 							Data.StartAnimationFigure(Data.selectFigure, Data.GetNameAnimation(figure, TypeAnimation.Idle));
 						}
 						Data.selectFigure = figure;
-                        if (Data.networking) PhotonServer.Instance.SelecetedFigure((byte)(figure.Cell.point.x * 8 + figure.Cell.point.y));
+                        if (Data.networking) PhotonServer.Instance.SelectFigure((byte)(figure.Cell.point.x * 8 + figure.Cell.point.y));
 					}
 				}
 				else
@@ -778,7 +778,7 @@ public class Main : MonoBehaviour
 							Data.StartAnimationFigure(Data.selectFigure, Data.GetNameAnimation(Data.selectFigure, TypeAnimation.Idle));
 						}
 						Data.selectFigure = cell.figure;
-                        if (Data.networking) PhotonServer.Instance.SelecetedFigure((byte)(cell.point.x * 8 + cell.point.y));
+                        if (Data.networking) PhotonServer.Instance.SelectFigure((byte)(cell.point.x * 8 + cell.point.y));
 					}
 				}
 			}

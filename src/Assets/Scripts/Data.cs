@@ -1405,7 +1405,7 @@ public static class Data
 		/// Получить сообщение профиль
 		/// </summary>
 		/// <returns>Сообщение.</returns>
-		public static GUIMessageBox GetProfily(Player player)
+		public static GUIMessageBox GetProfile(Player player)
 		{
 				//Фон
 				GUIDrawTexture background = new GUIDrawTexture(new Rect(0, 0, Screen.width / 1.503937f, Screen.height / 1.233471f), "Interface/Profile/Background");
@@ -1828,7 +1828,7 @@ public static class Data
 				pat = false;
 				stepGame = 0;
 				state = State.Game;
-				ResolutionMove.UpbateBackLight();
+				ResolutionMove.UpdateBackLight();
 		}
 
 		/// <summary>

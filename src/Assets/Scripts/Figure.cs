@@ -1666,7 +1666,7 @@ public class Figure {
                 }
             }
 
-			ResolutionMove.UpbateBackLight();
+			ResolutionMove.UpdateBackLight();
 
             return true;
         }

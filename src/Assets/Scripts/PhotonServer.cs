@@ -281,7 +281,7 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 		PhotonPeer.OpCustom((byte)OperationCode.GetAllCountry, null, true);
 	}
 
-	public void SelecetedFigure(byte cell)
+	public void SelectFigure(byte cell)
 	{
 		PhotonPeer.OpCustom((byte)OperationCode.SelectFigure, new Dictionary<byte, object> { { (byte)ParameterCode.Cell, cell } }, true);
 	}

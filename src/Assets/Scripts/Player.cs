@@ -35,7 +35,7 @@ public class Player
 			Data.state = State.Pause;
 			// Профиль рисует Main в ветке showProfile, у QuestWin своей отрисовки нет
 			Data.statePause = StatePause.QuestWin;
-			Controls.AddMessage(Data.GetProfily(this));
+			Controls.AddMessage(Data.GetProfile(this));
 		}
 	}
 }

@@ -9,7 +9,7 @@ public class ResolutionMove
 	public ResolutionMove()
 	{
 		objs = new List<GameObject>();
-		UpbateBackLight();
+		UpdateBackLight();
 	}
 	
 	public void Update (Figure selectFigure) 
@@ -57,7 +57,7 @@ public class ResolutionMove
 		}
 	}
 	
-	public static void UpbateBackLight()
+	public static void UpdateBackLight()
 	{
 		if(Data.typeGame != TypeGame.Triple)
 		{
