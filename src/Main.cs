@@ -150,20 +150,20 @@ public class Main : MonoBehaviour
 			}
 		}
 
-        bool tempBool = false;
+        bool animationsEnded = false;
 
         foreach (var figure in Data.figures)
         {
             if (figure.AnimationSequence.GetCount() == 0)
-                tempBool = true;
+                animationsEnded = true;
             else
             {
-                tempBool = false;
+                animationsEnded = false;
                 break;
             }
         }
 
-        if (tempBool)
+        if (animationsEnded)
             if (Data.waitStep != null)
             {
                 Data.waitStep.OldCell.figure.Moving(Data.waitStep.NewCell);
@@ -334,20 +334,20 @@ public class Main : MonoBehaviour
 
 			case State.Animation:
 
-			tempBool = false;
+			animationsEnded = false;
 
 			foreach (var figure in Data.figures)
 			{
 				if (figure.AnimationSequence.GetCount() == 0)
-					tempBool = true;
+					animationsEnded = true;
 				else
 				{
-					tempBool = false;
+					animationsEnded = false;
 					break;
 				}
 			}
 
-			if (tempBool)
+			if (animationsEnded)
 				Data.state = State.Game;
 
 			break;
@@ -867,16 +867,16 @@ public class Main : MonoBehaviour
     
     private void StartAI()
     {
-        EpicChessAI.Point[] tempPoint = ai.Step(start, end);
-        startCellAIHod = new Point(tempPoint[0].Y, 7 - tempPoint[0].X);
-        endCellAIHod = new Point(tempPoint[1].Y, 7 - tempPoint[1].X);
+        EpicChessAI.Point[] stepAI = ai.Step(start, end);
+        startCellAIHod = new Point(stepAI[0].Y, 7 - stepAI[0].X);
+        endCellAIHod = new Point(stepAI[1].Y, 7 - stepAI[1].X);
         sbBoardLog.AppendLine("***** Ход ироков *****");
         sbBoardLog.AppendLine("** Ход человека **");
         sbBoardLog.AppendLine("Начальная:" + start.x + ", " + start.y);
         sbBoardLog.AppendLine("Конечная:" + end.x + ", " + end.y);
         sbBoardLog.AppendLine("** Ход ИИ **");
-        sbBoardLog.AppendLine("Начальная:" + tempPoint[0].X + ", " + tempPoint[0].Y);
-        sbBoardLog.AppendLine("Конечная:" + tempPoint[1].X + ", " + tempPoint[1].Y);
+        sbBoardLog.AppendLine("Начальная:" + stepAI[0].X + ", " + stepAI[0].Y);
+        sbBoardLog.AppendLine("Конечная:" + stepAI[1].X + ", " + stepAI[1].Y);
         UnityEngine.Debug.Log("StartAi");
         UnityEngine.Debug.Log(sbBoardLog.ToString());
         sbBoardLog = new System.Text.StringBuilder();

@@ -673,7 +673,7 @@ public static class Data
 		/// <returns>The board.</returns>
 		public static string[,] ConvertBoard()
 		{
-				string[,] temp = new string[8, 8];
+				string[,] board = new string[8, 8];
 				for (int i = 0; i < 8; i++)
 				{
 						for (int j = 0; j < 8; j++)
@@ -681,7 +681,7 @@ public static class Data
 								Cell cell = Data.cells [i, j];
 								if (cell.figure == null)
 								{
-										temp [7 - i, j] = "...";
+										board [7 - i, j] = "...";
 								} else
 								{
 										char type = 'P', color = 'W';
@@ -720,12 +720,12 @@ public static class Data
 														color = 'R';
 														break;
 										}
-										temp [7 - i, j] = color + string.Empty + type + string.Empty + cell.figure.Number;
+										board [7 - i, j] = color + string.Empty + type + string.Empty + cell.figure.Number;
 								}
 						
 						}
 				}
-				return temp;
+				return board;
 		}
 
 		/// <summary>
@@ -751,20 +751,20 @@ public static class Data
 		
 				//Чтение описания
 				stepSpecification = string.Empty;
-				int i1 = 0;
-				while (position + 13 + i1 < FileWithQuest.Length && FileWithQuest [position + 13 + i1] != "***")
+				int descriptionLines = 0;
+				while (position + 13 + descriptionLines < FileWithQuest.Length && FileWithQuest [position + 13 + descriptionLines] != "***")
 				{
-						stepSpecification += FileWithQuest [position + 13 + i1] + "\n";
-						i1++;
+						stepSpecification += FileWithQuest [position + 13 + descriptionLines] + "\n";
+						descriptionLines++;
 				}
 
 				//Определение сдедующего шага квеста
-				if (position + 14 + i1 >= FileWithQuest.Length)
+				if (position + 14 + descriptionLines >= FileWithQuest.Length)
 				{
 						PlayerPrefs.SetInt("NextQuest", -1);
 				} else
 				{
-						PlayerPrefs.SetInt("NextQuest", position + 14 + i1);
+						PlayerPrefs.SetInt("NextQuest", position + 14 + descriptionLines);
 				}
 				PlayerPrefs.SetString("Difficulty", difficulty);
 				PlayerPrefs.SetInt("Time to step", int.Parse(timeStep));
@@ -778,7 +778,7 @@ public static class Data
 		/// <summary>
 		/// Проверка клетки что она пуста
 		/// </summary>
-		/// <returns>The semp.</returns>
+		/// <returns><c>true</c>, если клетка пуста, <c>false</c> otherwise.</returns>
 		/// <param name="position">Position.</param>
 		public static bool CellEmpty(Point position)
 		{
@@ -793,7 +793,7 @@ public static class Data
 		/// <summary>
 		/// Проверка клетки чтобы фигура была своего цвета
 		/// </summary>
-		/// <returns><c>true</c>, if semp was owned, <c>false</c> otherwise.</returns>
+		/// <returns><c>true</c>, если на клетке фигура цвета color, <c>false</c> otherwise.</returns>
 		/// <param name="position">Position.</param>
 		public static bool CellOwn(Point position, ColorPlayer color)
 		{
@@ -1079,7 +1079,7 @@ public static class Data
 		/// <summary>
 		/// Определить ячейку по ее холдиру
 		/// </summary>
-		/// <returns>The figure.</returns>
+		/// <returns>Найденная ячейка.</returns>
 		/// <param name="obj">Object.</param>
 		public static Cell GetCell(GameObject obj)
 		{
@@ -1613,11 +1613,11 @@ public static class Data
 						labelPlayer2 = new GUILabel(new Rect(Screen.width / 159.1667f, Screen.height / 2.023729f, Screen.width / 6.970803f, Screen.height / 19.9f), playerLose.Login, new Color32(194, 152, 79, 255), TextAnchor.MiddleCenter, "Bold");
 				}
 				
-				GUILabel labelChange1 = new GUILabel(new Rect(Screen.width / 4.547619f, Screen.height / 2.388f, Screen.width / 13.26389f, Screen.height / 19.9f), playerWin.Score.ToString(), new Color32(194, 152, 79, 255), TextAnchor.MiddleCenter, "Bold");
-				GUILabel labelChange2 = new GUILabel(new Rect(), string.Empty, "Reg");
+				GUILabel labelScorePlayer1 = new GUILabel(new Rect(Screen.width / 4.547619f, Screen.height / 2.388f, Screen.width / 13.26389f, Screen.height / 19.9f), playerWin.Score.ToString(), new Color32(194, 152, 79, 255), TextAnchor.MiddleCenter, "Bold");
+				GUILabel labelScorePlayer2 = new GUILabel(new Rect(), string.Empty, "Reg");
 				if (playerLose != null)
 				{
-						labelChange2 = new GUILabel(new Rect(Screen.width / 4.547619f, Screen.height / 2.023729f, Screen.width / 13.26389f, Screen.height / 19.9f), playerLose.Score.ToString(), new Color32(194, 152, 79, 255), TextAnchor.MiddleCenter, "Bold");
+						labelScorePlayer2 = new GUILabel(new Rect(Screen.width / 4.547619f, Screen.height / 2.023729f, Screen.width / 13.26389f, Screen.height / 19.9f), playerLose.Score.ToString(), new Color32(194, 152, 79, 255), TextAnchor.MiddleCenter, "Bold");
 				}
 				
 				GUILabel labelRaizePlayer1 = new GUILabel(new Rect(Screen.width / 2.645429f, Screen.height / 2.388f, Screen.width / 9.009434f, Screen.height / 19.9f), (changeWin > 0 ? "+" : string.Empty) + changeWin.ToString(), new Color32(194, 152, 79, 255), TextAnchor.MiddleCenter, "Bold");
@@ -1655,8 +1655,8 @@ public static class Data
 							labelChange,
 							labelPlayer1,
 							labelPlayer2,
-							labelChange1,
-							labelChange2,
+							labelScorePlayer1,
+							labelScorePlayer2,
 							labelRaizePlayer1,
 							labelRaizePlayer2
 						});
@@ -1694,8 +1694,8 @@ public static class Data
 							labelChange,
 							labelPlayer1,
 							labelPlayer2,
-							labelChange1,
-							labelChange2,
+							labelScorePlayer1,
+							labelScorePlayer2,
 							labelRaizePlayer1,
 							labelRaizePlayer2
 						});

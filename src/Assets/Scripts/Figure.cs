@@ -1630,14 +1630,14 @@ public class Figure {
 
                     if(Data.networking){
                         if(PhotonServer.Instance.player.Leader){
-                            byte hod = 0;
+                            byte rezult = 0;
 
                             if(Data.pat)
-                                hod = 3;
+                                rezult = 3;
                             else if(Data.mat)
-                                hod = PhotonServer.Instance.player.Color != Data.hod ? (byte)1 : (byte)2;
+                                rezult = PhotonServer.Instance.player.Color != Data.hod ? (byte)1 : (byte)2;
 
-                            PhotonServer.Instance.EndGame(hod, 1);
+                            PhotonServer.Instance.EndGame(rezult, 1);
                         }
                     }else{
                         // Окно с сообщением, об окончании матча

@@ -37,15 +37,15 @@ using UnityEngine;
 		public GUIContainer(Rect rect, params GUIObject[] items)
 		{
 			Rectangle = rect;
-			foreach (GUIObject goc in items)
-				Add(goc);//соответственно. это добавление всего этого дела
+			foreach (GUIObject item in items)
+				Add(item);//соответственно. это добавление всего этого дела
 		}
 		public GUIContainer(Rect rect, bool border, params GUIObject[] items)
 		{
 			this.border = border;
 			Rectangle = rect;
-			foreach (GUIObject goc in items)
-				Add(goc);//аналогично, но с бордером
+			foreach (GUIObject item in items)
+				Add(item);//аналогично, но с бордером
 		}
 
 		#endregion

@@ -13,11 +13,11 @@ public class Step
 	
 	public Step (string line) 
 	{
-		string[] ss = line.Split(new char[] {';'});
-		string[] sss = ss[0].Split(new char[] {','});
-		selectFigure = Data.cells[int.Parse(sss[0]),int.Parse(sss[1])].figure;
-		sss = ss[1].Split(new char[] {','});
-		newCell = Data.cells[int.Parse(sss[0]),int.Parse(sss[1])];
+		string[] cells = line.Split(new char[] {';'});
+		string[] point = cells[0].Split(new char[] {','});
+		selectFigure = Data.cells[int.Parse(point[0]),int.Parse(point[1])].figure;
+		point = cells[1].Split(new char[] {','});
+		newCell = Data.cells[int.Parse(point[0]),int.Parse(point[1])];
 	}
 	
 	

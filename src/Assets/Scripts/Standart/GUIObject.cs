@@ -58,12 +58,12 @@ public abstract class GUIObject
         set
         {
             Rect localRectTemp = value;
-            GUIObject tempRect = this;
-            while (tempRect.Parent != null)
+            GUIObject current = this;
+            while (current.Parent != null)
             {
-                localRectTemp.x -= tempRect.parent.localRect.x;
-                localRectTemp.y -= tempRect.parent.localRect.y;
-                tempRect = tempRect.parent;
+                localRectTemp.x -= current.parent.localRect.x;
+                localRectTemp.y -= current.parent.localRect.y;
+                current = current.parent;
             }
 
             localRect = localRectTemp;
@@ -77,12 +77,12 @@ public abstract class GUIObject
         set
         {
             Rect temp = value;
-            GUIObject tempRect = this;
-            while (tempRect.Parent != null)
+            GUIObject current = this;
+            while (current.Parent != null)
             {
-                temp.x += tempRect.Parent.localRect.x;
-                temp.y += tempRect.Parent.localRect.y;
-                tempRect = tempRect.Parent;
+                temp.x += current.Parent.localRect.x;
+                temp.y += current.Parent.localRect.y;
+                current = current.Parent;
             }
             rect = temp;
             localRect = value;

@@ -91,11 +91,11 @@ public class GUITable : GUIObject
                 textColor = Color.white
             }
         };
-        for (int numb2 = 0; numb2 < lines.Count; numb2++)
+        for (int line = 0; line < lines.Count; line++)
         {
-            if (GetRectLine(numb2).yMax < rect.yMax && GetRectLine(numb2).y >= rect.y + GetRectLine(numb2).height - 1)
+            if (GetRectLine(line).yMax < rect.yMax && GetRectLine(line).y >= rect.y + GetRectLine(line).height - 1)
             {
-                GUILabel.GUIDraw(new Rect(rect.x, GetRectLine(numb2).y, rect.width, GetRectLine(numb2).height), lines[numb2][numb] + string.Empty, numb == 0 ? TextAnchor.MiddleCenter : TextAnchor.MiddleLeft, "Reg", 0.9f);
+                GUILabel.GUIDraw(new Rect(rect.x, GetRectLine(line).y, rect.width, GetRectLine(line).height), lines[line][numb] + string.Empty, numb == 0 ? TextAnchor.MiddleCenter : TextAnchor.MiddleLeft, "Reg", 0.9f);
             }
         }
     }
