@@ -66,6 +66,13 @@ public class ModesTests
 		Stage.ClickCell(3, 4);
 		Stage.Frames(150);
 		Assert.Equal(ColorPlayer.Black, Data.cells[3, 4].figure.Color);
+
+		Stage.Position("Poddavki", "BR0 ... ... ... ... ... ... ...", Empty, Empty, Empty, Empty, Empty, "WP0 ... ... ... ... ... ... ...", Empty);
+		Stage.Move(1, 0, 2, 0);
+		Stage.Move(7, 0, 2, 0);
+		Assert.Equal(StatePause.MatPat, Data.statePause);
+		Assert.Contains(GUI.Record, e => e.Contains(Data.GetText("Rezult/labelWin") + " Черный"));
+		Assert.False(Stage.Shows(Data.GetText("Rezult/Draw")));
 	}
 
 	[Fact]

@@ -1623,7 +1623,7 @@ public class Figure {
             else Data.checkAttack = false;
             Data.shah = Data.Shah(Data.hod);
             Data.mat = Data.Mat(Data.hod);
-            Data.pat = Data.Pat(Data.hod);
+            Data.pat = Data.typeGame!=TypeGame.Poddavki && Data.Pat(Data.hod);
 
 			if(Data.mat || Data.pat){
                 if(Data.typeGame!=TypeGame.Quest){
