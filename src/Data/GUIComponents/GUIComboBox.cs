@@ -36,8 +36,7 @@ using UnityEngine;
             label = new GUILabel(new Rect(rect.x, rect.y, rect.width - rect.height / 2f, rect.height), item[0], "Reg");//создаем лейбл
             Text = item[0];
 
-            if (fon != null)
-                buttonMain = new GUIButton(rect, textureMainButton);//этой штукой мы будет раскрывать список кнопок
+            buttonMain = new GUIButton(rect, textureMainButton);//этой штукой мы будет раскрывать список кнопок
 
             Items = item;//вот тут я прописал, что для значения Items вызовется специально обработанный сетер Items. На этом этапе у нас создается все,от чего мы еще будем отталкиваться при составлении комбобокса
 
@@ -126,7 +125,7 @@ using UnityEngine;
             {
                 if (!Open && Resources.Load("Default/ComboBox") != null)//если не открыта, то ставим нормальный фон
                     buttonMain.textureDefault = (Texture2D)Resources.Load("Default/ComboBox");
-                if (Open && Resources.Load("Default/ComboBoxLite") != null)//если открыта, то ставим фон открытости
+                if (Open && Resources.Load("Default/ComboBoxOpen") != null)//если открыта, то ставим фон открытости
                     buttonMain.textureDefault = (Texture2D)Resources.Load("Default/ComboBoxOpen");
             }
 

@@ -156,7 +156,7 @@ public class GUIButton : GUIObject
                 }
                 else // Иначе текстура не найдена
                 {
-                    GUI.Button(Rectangle, Text); // Рисуем обычную кнопку Unity c текстом
+                    GUI.Button(Rectangle, string.Empty); // Рисуем обычную кнопку Unity, текст рисуется ниже
                 }
        
                 
@@ -251,7 +251,10 @@ public class GUIButton : GUIObject
             if (Input.GetMouseButtonUp(0) && clickDown)
             {
                 clickDown = false;
-                Data.SoundPlay(TypeSound.Button);
+                if (!Controls.messageShowed)
+                {
+                    Data.SoundPlay(TypeSound.Button);
+                }
                 return !Controls.messageShowed; // Возвращаем что клик был осуществлен
             }
             else if (Input.GetMouseButtonDown(0)) // Если клика в окне небыло - была нажата кнопка мыши
@@ -334,7 +337,7 @@ public class GUIButton : GUIObject
             }
             else // Иначе текстура не найдена
             {
-                GUI.Button(rect, name); // Рисуем обычную кнопку Unity c текстом
+                GUI.Button(rect, string.Empty); // Рисуем обычную кнопку Unity, текст рисуется ниже
             }
         }
 
@@ -430,7 +433,7 @@ public class GUIButton : GUIObject
             }
             else // Иначе текстура не найдена
             {
-                GUI.Button(rect, name); // Рисуем обычную кнопку Unity c текстом
+                GUI.Button(rect, string.Empty); // Рисуем обычную кнопку Unity, текст рисуется ниже
             }
         }
 
@@ -528,7 +531,7 @@ public class GUIButton : GUIObject
             }
             else // Иначе текстура не найдена
             {
-                GUI.Button(rect, name); // Рисуем обычную кнопку Unity c текстом
+                GUI.Button(rect, string.Empty); // Рисуем обычную кнопку Unity, текст рисуется ниже
             }
         }
 
@@ -634,7 +637,7 @@ public class GUIButton : GUIObject
             if (Input.GetMouseButtonUp(0) && clickDown) 
             {
                 clickDown = false;
-                if (!Controls.messageShowed)
+                if (Controls.currentMessageBox == message)
                 {
                     Data.SoundPlay(TypeSound.Button);
                 }

@@ -20,7 +20,7 @@ public class GUITrackBar : GUIObject
         Value = value; 
         
         fon = new GUIDrawTexture(Rectangle, (Texture2D)Resources.Load(Name + "Line"));
-        scrolling = new GUIDrawTexture(new Rect(Rectangle.x + Rectangle.width / 10 * 9 / MaxValue * Value + Rectangle.width / 10, Rectangle.y, Rectangle.width / 10, Rectangle.height), (Texture2D)Resources.Load(Name));
+        scrolling = new GUIDrawTexture(new Rect(Rectangle.x + Rectangle.width / 10 * 9 / MaxValue * Value, Rectangle.y, Rectangle.width / 10, Rectangle.height), (Texture2D)Resources.Load(Name));
     }
 
     public float Value
