@@ -237,7 +237,7 @@ public class Main : MonoBehaviour
                     startAI.Start();
                     Data.moveAI = false;
                 }
-                if (!startCellAIHod.Equals(new Point()) || !endCellAIHod.Equals(new Point()))
+                if ((startAI == null || startAI.ThreadState == ThreadState.Stopped) && (!startCellAIHod.Equals(new Point()) || !endCellAIHod.Equals(new Point())))
                 {
                     print(startCellAIHod.x + "; " + startCellAIHod.y + "; " + endCellAIHod.x + "; " + endCellAIHod.y);
                     if (Data.cells[startCellAIHod.x, startCellAIHod.y].figure != null)
@@ -756,7 +756,7 @@ public class Main : MonoBehaviour
 					{
 						if (Data.selectFigure != null && figure != Data.selectFigure)
 						{
-							Data.StartAnimationFigure(Data.selectFigure, Data.GetNameAnimation(figure, TypeAnimation.Idle));
+							Data.StartAnimationFigure(Data.selectFigure, Data.GetNameAnimation(Data.selectFigure, TypeAnimation.Idle));
 						}
 						Data.selectFigure = figure;
                         if (Data.networking) PhotonServer.Instance.SelectFigure((byte)(figure.Cell.point.x * 8 + figure.Cell.point.y));

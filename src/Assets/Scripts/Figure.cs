@@ -1555,8 +1555,8 @@ public class Figure {
 								newCell.figure.animationSequence.AddSequence(Data.GetNameAnimation(newCell.figure, TypeAnimation.Idle),moveDistance);
 								animationSequence.AddSequence(Data.GetNameAnimation(this, TypeAnimation.Walk),moveDistance,moveDistance);
 												
-												if(obj.animation.GetClip(Data.GetNameAnimation(this, TypeAnimation.Attack, cell.figure)) != null){
-													animationSequence.AddSequence(Data.GetNameAnimation(this, TypeAnimation.Attack, cell.figure));
+												if(obj.animation.GetClip(Data.GetNameAnimation(this, TypeAnimation.Attack, newCell.figure)) != null){
+													animationSequence.AddSequence(Data.GetNameAnimation(this, TypeAnimation.Attack, newCell.figure));
 												} else if(obj.animation.GetClip(Data.GetNameAnimation(this, TypeAnimation.Attack)) != null){
 													animationSequence.AddSequence(Data.GetNameAnimation(this, TypeAnimation.Attack));
 												}

@@ -551,14 +551,19 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 		int countWin = (int)dictionary[(byte)ParameterCode.CountWinEndGame];
 		int countLose = (int)dictionary[(byte)ParameterCode.CountLoseEndGame];
 		RezultGame rezultGame = RezultGame.Draw;
+		// Без комнаты игроки известны только по логинам
+		List<Player> players = new List<Player> { new Player(playerWin, 0), new Player(playerLose, 0) };
 		if (Instance == null || Instance.player == null || Instance.room == null || Instance.room.Players == null)
 		{
 			rezultGame = RezultGame.Win;
 		}
 		else
+		{
+			players = Instance.room.Players;
 			if (rezult != 0)
 				rezultGame = Instance.player.Color == Instance.room.Players.Find(n => n != null && n.Login == playerWin).Color ? RezultGame.Win : RezultGame.Lose;
-		Controls.AddMessage(Data.GetMessageBoxEndGame(rezultGame, Instance.room.Players.Find(n => n.Login == playerWin), Instance.room.Players.Find(n => n.Login == playerLose), countWin, countLose));
+		}
+		Controls.AddMessage(Data.GetMessageBoxEndGame(rezultGame, players.Find(n => n.Login == playerWin), players.Find(n => n.Login == playerLose), countWin, countLose));
 		Data.state = State.Pause;
 		Data.statePause = StatePause.MatPat;
 	}
