@@ -551,11 +551,12 @@ class PhotonServer : MonoBehaviour, IPhotonPeerListener
 		int countWin = (int)dictionary[(byte)ParameterCode.CountWinEndGame];
 		int countLose = (int)dictionary[(byte)ParameterCode.CountLoseEndGame];
 		RezultGame rezultGame = RezultGame.Draw;
-		// Без комнаты игроки известны только по логинам
-		List<Player> players = new List<Player> { new Player(playerWin, 0), new Player(playerLose, 0) };
+		List<Player> players;
 		if (Instance == null || Instance.player == null || Instance.room == null || Instance.room.Players == null)
 		{
 			rezultGame = RezultGame.Win;
+			// Без комнаты игроки известны только по логинам
+			players = new List<Player> { new Player(playerWin, 0), new Player(playerLose, 0) };
 		}
 		else
 		{
